@@ -1,0 +1,19 @@
+using UnityEngine;
+
+
+/// <summary>
+/// This component has no behaviour of its own.
+/// </summary>
+public class Pool_of_Decals : MonoBehaviour {
+
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+
+public class Secrets : MonoBehaviour {
+
+	public GameObject[] OBJ_USE;
+	public int Health=100;
+	public Transform EXP;
+	public GameObject DestroyOBJ;
+	public GameObject MineOBJ;
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+
+/// <summary>
+/// Each call shrinks Health by one and grows OBJ_USE toward full size: at Health 75 the scale is
+/// (100-75)/100 = 0.25.
+/// </summary>
+public void USE()
+{
+if(Health>0)
+{
+Health = Health  - 1;
+float HH = 100 - Health;
+HH = HH /100;
+for(int i = 0; i< OBJ_USE.Length; i++)
+{
+OBJ_USE[i].transform.localScale = new Vector3(HH,HH,HH);
+}
+}else
+{
+DestroyOBJ.SetActive(true);
+Destroy(MineOBJ);
+Transform TTT = Instantiate(EXP, transform.position + new Vector3(0,1f,0), Quaternion.identity);
+Destroy(GetComponent<MeshCollider>());
+Destroy(GetComponent<MeshCollider>());
+}
+
+}
+
+}
