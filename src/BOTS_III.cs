@@ -3,6 +3,7 @@ using UnityEngine.AI;
 
 public partial class BOTS_III : MonoBehaviour
 {
+    public Vector3 MoveDerecton = Vector3.zero;
     public CharacterController charControl;
 
     public float X;

@@ -3,6 +3,8 @@ using UnityEngine.UI;
 
 public partial class CameraCheckOBJ : MonoBehaviour
 {
+    Vector3 StartPos;
+    public Vector3 FirstFacePosition;
     public Transform Point1;
     public Transform Point2;
     public float distance;
@@ -19,9 +21,6 @@ public partial class CameraCheckOBJ : MonoBehaviour
     private Health HP;
     public Camera cam;
 
-    /// <summary>
-    /// StartPos and FirstFacePosition are declared elsewhere in this partial class.
-    /// </summary>
     void Start()
     {
         HP = FindObjectOfType<Health>();

@@ -4,6 +4,7 @@ using UnityEngine;
 
 public partial class CameraShacker : MonoBehaviour
 {
+    Vector3 startPos;
     public float time;
     public float lenght;
     private float x;

@@ -4,6 +4,9 @@ using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 
 public partial class Health_MULTIPLAYER : NetworkBehaviour {
+	public Vector3 GunPos;
+	public Quaternion GunRot = Quaternion.identity;
+	public Vector3 spawn;
 
 	public Image[] IMG;
 	[SyncVar] public string TextName;

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Networking;
 
 /// <summary>
-/// Starts the matchmaker for hosting and keeps the room name and size.
+/// Starts the matchmaker for hosting and creates the room with its name and size.
 /// </summary>
 public class HostGame : MonoBehaviour{
 
@@ -26,6 +26,11 @@ public class HostGame : MonoBehaviour{
     public void SetRoomName(string _name)
     {
         roomName = _name;
+    }
+
+    public void CreateRoom()
+    {
+        networkManager.matchMaker.CreateMatch(roomName, roomSize, true, "", "", "", 0, 0, networkManager.OnMatchCreate);
     }
 
 	public void Disconnect()  

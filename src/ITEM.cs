@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class ITEM : MonoBehaviour
 {
+    Vector3 spawnLocation;
     public GameObject Car1;
     public GameObject Car2;
     public GameObject Car3;

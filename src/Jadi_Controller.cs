@@ -4,6 +4,7 @@ using UnityEngine.UI;
 
 public partial class Jadi_Controller : MonoBehaviour
 {
+    public Vector3 MoveDerecton = Vector3.zero;
     Animator anim_RUKI;
     public Animator anim_LAZER;
     public LineRenderer LaserOfLightsiber;

@@ -77,6 +77,12 @@ public partial class JoinGame : MonoBehaviour {
         }
     }
 
+    public void JoinRoom(MatchInfoSnapshot _match)
+    {
+        networkManager.matchMaker.JoinMatch(_match.networkId, "", "", "", 0, 0, networkManager.OnMatchJoined);
+        StartCoroutine(WaitForJoin());
+    }
+
     private void ClearRoomList()
     {
         for (int i = 0; i < roomList.Count; i++)

@@ -4,6 +4,7 @@ using UnityEngine;
 
 public partial class Laser_Hit_Of_Raycast : MonoBehaviour
 {
+    Vector3 StartPos;
     public float Speed;
     public Transform HitPoint;
     POOLS pool;

@@ -2,6 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public partial class Mission_Manager : MonoBehaviour {
+	Vector3 StarPos;
+	Quaternion StartRot;
 
 	[Range(10,500)]
 	public int Count_Of_Teams;

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
 public partial class OFFLINE_II : MonoBehaviour {
+	Vector3 TRG1, StartPos, speed;
 	/// <summary>
 	/// Enemy bot: it ropes down until near the ground, then chases with the NavMeshAgent, shoots at
 	/// close range, and becomes a ragdoll on death.

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class PlayerController : MonoBehaviour
 {
+    public Vector3 MoveDerecton = Vector3.zero;
     Toush_Ship script;
     public CharacterController charControl;
     public bool isgound;

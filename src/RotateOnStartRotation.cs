@@ -1,6 +1,7 @@
 using UnityEngine;
 
 public partial class RotateOnStartRotation : MonoBehaviour {
+	Quaternion startRotationForAll;
 
 	public GameObject[] ShadowObjects;
 	// Use this for initialization

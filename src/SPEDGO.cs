@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.AI;
 
 public partial class SPEDGO : MonoBehaviour {
+    Vector3 lastPos, goPose;
 
     public Animator Anim;
 

@@ -4,6 +4,8 @@ using UnityEngine.Networking;
 
 public partial class Sinhronization : NetworkBehaviour
 {
+    [SyncVar] Vector3 syncPosition;
+    [SyncVar] Quaternion syncRotation = Quaternion.identity;
     private Animator anim;
     public Transform Rot_Obj;
 

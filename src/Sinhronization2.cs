@@ -4,6 +4,8 @@ using UnityEngine.Networking;
 
 public partial class Sinhronization2 : NetworkBehaviour
 {
+	[SyncVar] Vector3 syncPosition;
+	[SyncVar] Quaternion syncRotation = Quaternion.identity;
 
 	/// <summary>
 	/// Mirrored to clients through dirty bit 4u; remote copies read it each frame to drive the

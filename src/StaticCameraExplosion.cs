@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 public partial class StaticCameraExplosion : MonoBehaviour, IPointerDownHandler {
+    Vector3 PosOfTarget;
 
     Camera Cam;
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 public partial class UISelectionIndicator : MonoBehaviour {
+	static Vector3[] screenSpaceCorners;
 
 	public GameObject obj;
 	// Use this for initialization
