@@ -160,7 +160,7 @@ void Awake()
 		}else{
 
     	// This size is what ExitON restores on leaving.
-    	sv.wight= Display.main.renderingWidth;
+    	sv.wight= Display.main.systemWidth;
 		sv.height= Display.main.systemHeight;
 
 
