@@ -1,0 +1,72 @@
+using UnityEngine;
+using UnityEngine.AI;
+using Xunit;
+
+public class BattlePointsTests : EngineTest
+{
+	// A soldier: its body holds the team tag; a child point senses enemies through a wide trigger.
+	static BOTS_Battle_Point Soldier(string n, string tag, float z, CommanderOfTeam boss)
+	{
+		var body = Btl.Go(n, tag, 0, z);
+		body.Put<CapsuleCollider>(); body.Put<Rigidbody>().isKinematic = true;
+		var nav = body.Put<NavMeshAgent>(); nav.stoppingDistance = 15;
+		var p = Btl.Go(n + "p", null, 0, z, body.transform);
+		var sense = p.Put<SphereCollider>(); sense.isTrigger = true; sense.radius = 15;
+		var bp = p.Put<BOTS_Battle_Point>();
+		bp.Parrent = body.transform; bp.nav = nav; bp.Commander = boss; bp.ShootPoint = p.transform;
+		bp.MainTarget = bp.Target = Btl.Go(n + "goal", null, 0, z).transform;
+		return bp;
+	}
+
+	[Fact]
+	public void BattlePoints()
+	{
+		var pc = Btl.Pool("poolc"); Btl.Pool("poold");
+		var boss = Btl.Go("boss").Put<CommanderOfTeam>(); boss.Targets = new Transform[2];
+		var dboss = Btl.Go("dboss").Put<CommanderOfTeam>(); dboss.Targets = new Transform[2];
+		var c = Soldier("C", "clones", 0, boss); var d = Soldier("D", "droids", 13, dboss);
+		// Each senses the other, reports it to its commander, sees it down its ray and fires.
+		PlayerLoop.Step();
+		Assert.Same(d.Parrent, boss.Targets[0]);
+		Assert.Same(c.Parrent, dboss.Targets[0]);
+		Assert.Same(d.Parrent, c.Target);
+		Assert.True(c.Shoot && d.Shoot);
+		Assert.Single(Btl.Shots(pc), t => t.name == "Cp");
+		PlayerLoop.Run(40);
+		Assert.Equal(2, Btl.Shots(pc).Length);
+		// Bolts hit as their flight would: 30 a hit while health lasts, the hit after it kills.
+		int hits = 0;
+		for (; d.Health > 0; hits++) d.Death();
+		Assert.Equal((100 + 29) / 30, hits);
+		Assert.Equal("droids", d.Parrent.tag);
+		d.Death();
+		var body = d.Parrent;
+		Assert.Equal("dead", body.tag);
+		var rb = body.GetComponent<Rigidbody>();
+		Assert.False(rb.isKinematic);
+		Assert.True(rb.velocity == body.forward * (-40 * Time.fixedDeltaTime));
+		PlayerLoop.Run(50);
+		Assert.True(d == null && body.GetComponent<NavMeshAgent>() == null);
+		// The shooter stops on the dead enemy and forgets it.
+		Assert.Equal(2, Btl.Shots(pc).Length);
+		Assert.Null(c.BadBoy);
+		Assert.DoesNotContain(Debug.Logs, l => l.StartsWith("exception"));
+	}
+
+	[Fact]
+	public void BattlePointFriends()
+	{
+		var pc = Btl.Pool("poolc"); Btl.Pool("poold");
+		var boss = Btl.Go("boss").Put<CommanderOfTeam>(); boss.Targets = new Transform[2];
+		var b = Soldier("B", "clones", 0, boss); var a = Soldier("A", "clones", 5, boss);
+		var x = Soldier("X", "droids", 10, Btl.Go("dboss").Put<CommanderOfTeam>());
+		x.Commander.Targets = new Transform[1];
+		// B senses the droid but its ray meets friend A in between: only A fires.
+		PlayerLoop.Run(10);
+		Assert.Same(x.Parrent, b.BadBoy);
+		Assert.Same(x.Parrent, boss.Targets[0]);
+		Assert.False(b.Shoot);
+		Assert.True(a.Shoot);
+		Assert.Equal("Ap", Assert.Single(Btl.Shots(pc)).name);
+	}
+}
