@@ -232,7 +232,16 @@ namespace UnityEngine
 			while (stack.Count > 0 && !done)
 			{
 				var top = stack.Peek();
-				if (!top.MoveNext()) { stack.Pop(); continue; }
+				bool more;
+				try { more = top.MoveNext(); }
+				catch (Exception e)
+				{
+					// As the engine does, a failing coroutine is logged and ends; its caller goes on.
+					Debug.LogException(e);
+					done = true;
+					return;
+				}
+				if (!more) { stack.Pop(); continue; }
 				var y = top.Current;
 				if (y is IEnumerator nested) { stack.Push(nested); continue; }
 				if (y is WaitForSeconds w) resumeAt = Time.time + w.seconds;
