@@ -2,6 +2,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
 using UnityEngine.Networking.Match;
@@ -56,6 +58,16 @@ namespace UnityEngine.Networking
 		public void Write(Vector3 value) { Write(value.x); Write(value.y); Write(value.z); }
 		public void Write(Quaternion value) { Write(value.x); Write(value.y); Write(value.z); Write(value.w); }
 		public void Write(NetworkInstanceId value) { WritePackedUInt32(value.Value); }
+		internal void Write(Type type, object value)
+		{
+			if (type == typeof(string)) Write((string)value);
+			else if (type == typeof(float)) Write((float)value);
+			else if (type == typeof(int)) Write((int)value);
+			else if (type == typeof(bool)) Write((bool)value);
+			else if (type == typeof(Vector3)) Write((Vector3)value);
+			else if (type == typeof(Quaternion)) Write((Quaternion)value);
+			else throw new NotSupportedException("SyncVar of type " + type);
+		}
 		/// <summary>7 bits a byte, low bits first; the high bit says another byte follows.</summary>
 		public void WritePackedUInt32(uint value)
 		{
@@ -89,6 +101,16 @@ namespace UnityEngine.Networking
 		public Vector3 ReadVector3() { return new Vector3(ReadSingle(), ReadSingle(), ReadSingle()); }
 		public Quaternion ReadQuaternion() { return new Quaternion(ReadSingle(), ReadSingle(), ReadSingle(), ReadSingle()); }
 		public NetworkInstanceId ReadNetworkId() { return new NetworkInstanceId(ReadPackedUInt32()); }
+		internal object Read(Type type)
+		{
+			if (type == typeof(string)) return ReadString();
+			if (type == typeof(float)) return ReadSingle();
+			if (type == typeof(int)) return ReadInt32();
+			if (type == typeof(bool)) return ReadBoolean();
+			if (type == typeof(Vector3)) return ReadVector3();
+			if (type == typeof(Quaternion)) return ReadQuaternion();
+			throw new NotSupportedException("SyncVar of type " + type);
+		}
 		public uint ReadPackedUInt32()
 		{
 			uint value = 0;
@@ -154,14 +176,30 @@ namespace UnityEngine.Networking
 			fieldValue = value;
 		}
 
+		/// <summary>
+		/// What the engine's build step generates for a script with [SyncVar] fields and no
+		/// OnSerialize of its own: the fields in declaration order, bit 1 &lt;&lt; i for the i-th; the
+		/// initial state writes them all with no mask, a delta the dirty mask, then the dirty fields.
+		/// </summary>
 		public virtual bool OnSerialize(NetworkWriter writer, bool initialState)
 		{
-			if (!initialState) writer.WritePackedUInt32(0);
-			return false;
+			var fields = SyncVars(GetType());
+			if (!initialState) writer.WritePackedUInt32(dirtyBits);
+			for (int i = 0; i < fields.Length; i++)
+				if (initialState || (dirtyBits & 1u << i) != 0) writer.Write(fields[i].FieldType, fields[i].GetValue(this));
+			return initialState ? fields.Length > 0 : dirtyBits != 0;
 		}
 		public virtual void OnDeserialize(NetworkReader reader, bool initialState)
 		{
-			if (!initialState) reader.ReadPackedUInt32();
+			var fields = SyncVars(GetType());
+			uint bits = initialState ? ~0u : reader.ReadPackedUInt32();
+			for (int i = 0; i < fields.Length; i++)
+				if ((bits & 1u << i) != 0) fields[i].SetValue(this, reader.Read(fields[i].FieldType));
+		}
+		static FieldInfo[] SyncVars(Type type)
+		{
+			return type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+				.Where(f => f.IsDefined(typeof(SyncVarAttribute), false)).ToArray();
 		}
 
 		protected static void RegisterCommandDelegate(Type invokeClass, int cmdHash, CmdDelegate func)

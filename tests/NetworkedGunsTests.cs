@@ -1,0 +1,89 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.Networking;
+using Xunit;
+
+public class NetworkedGunsTests : EngineTest
+{
+	[Fact]
+	public void NetworkedGunsAndClasses()
+	{
+		Net.Host();
+		Net.Pool();
+		var p = Net.Fill(Make<Online_Pers>());
+		p.Bullet.AddComponent<NetworkIdentity>();
+		p.Pricel.position = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+		var bot = new GameObject("bot").AddComponent<BOTS_II>();
+		bot.enabled = false;
+		bot.health = 1000;
+		bot.transform.position = new Vector3(0, 0, 10);
+		bot.gameObject.AddComponent<BoxCollider>().size = new Vector3(6, 6, 1);
+		p.gameObject.SetActive(true);
+
+		float[] health = { 200, 300, 100, 150, 600 }, speed = { 1.8f, 1.6f, 2, 1.8f, 3 };
+		for (int i = 0; i < 5; i++)
+		{
+			p.SetPers(i);
+			Assert.True(p.tipGun == i && p.HP.health == health[i] && p.JoyStickScript.Speed == speed[i]);
+			Assert.True(p.HB1.activeSelf == (i == 1) && p.SB1.activeSelf == (i == 2) && p.LB.activeSelf == (i == 3) && p.JatButton.activeSelf == (i == 3) && p.KF.activeSelf == (i == 4));
+			if (i < 4) Assert.True(p.gun1.activeSelf == (i == 0 || i == 3) && p.gun2.activeSelf == (i == 1) && p.gun3.activeSelf == (i == 2));
+		}
+
+		var touch = new PointerEventData(null);
+		int Held(int frames, int clip)
+		{
+			int before = p.Shoot_Sound.OneShots.Count(c => c == p.CLP[clip]);
+			p.OnPointerDown(touch);
+			PlayerLoop.Run(frames);
+			p.OnPointerUp(touch);
+			return p.Shoot_Sound.OneShots.Count(c => c == p.CLP[clip]) - before;
+		}
+		// Pistol: each shot spawns a bolt on the server.
+		p.SetPers(0);
+		int shots = Held(50, 0);
+		Assert.Equal(50 / (p.shootTimeStay + 1), shots);
+		Assert.Equal(shots, Object.FindObjectsOfType<NetworkIdentity>().Count(n => n.name == "Bullet(Clone)" && n.isServer && !n.netId.IsEmpty()));
+		// Shotgun (the second pistol): 8 of its 9 rays hit the bot for 20 each.
+		p.ResetGun();
+		p.SetGun();
+		shots = Held(50, 8);
+		Assert.True(shots > 0 && bot.health == 1000 - shots * 8 * 20);
+		Assert.Equal(shots * 9, Object.FindObjectsOfType<Transform>().Count(t => t.name == "Effect(Clone)"));
+		// Sniper: zooms while held, fires on release only at full zoom.
+		p.SetPers(2);
+		int hp = bot.health;
+		Held(10, 2);
+		Assert.Equal(hp, bot.health);
+		Assert.True(p.Pricel.gameObject.activeSelf);
+		Assert.Equal(1, Held(60, 2));
+		Assert.Equal(hp - 100, bot.health);
+		Assert.Equal(40, p.Kamera.fieldOfView);
+		// Rifle: 15 a shot.
+		p.SetPers(3);
+		hp = bot.health;
+		shots = Held(30, 3);
+		Assert.True(shots > 0 && bot.health == hp - shots * 15);
+
+		// Commands from a client's own copy reach the server copy.
+		var prefab = new GameObject("Player");
+		prefab.SetActive(false);
+		prefab.AddComponent<NetworkIdentity>();
+		var ms = prefab.AddComponent<MultiplayerShoot>();
+		ms.Bullet = p.Bullet;
+		ms.ShootPointRotate = Net.Child(ms, "muzzle").transform;
+		prefab.AddComponent<Test_Spawn>().OBJ = new GameObject("mark");
+		prefab.AddComponent<Multiplayer_Addon>();
+		var server = Net.Spawn(prefab, 1);
+		server.transform.position = new Vector3(1, 0, 0);
+		var mine = Net.Copy(prefab, server, true);
+		mine.transform.position = new Vector3(5, 0, 0);
+		PlayerLoop.Step();
+		mine.GetComponent<MultiplayerShoot>().Shoot(bot.transform.position);
+		mine.GetComponent<Test_Spawn>().SHT();
+		mine.GetComponent<Multiplayer_Addon>().shoot(mine.transform.position, mine.transform.rotation);
+		Assert.Single(Object.FindObjectsOfType<NetworkIdentity>(), n => n.name == "Bullet(Clone)" && n.transform.position == server.transform.position);
+		Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "mark(Clone)" && t.position == mine.transform.position);
+		Net.NoErrors();
+	}
+}
