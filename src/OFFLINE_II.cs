@@ -85,6 +85,10 @@ public partial class OFFLINE_II : MonoBehaviour {
 		if (dead == true && CS == 0) {
 			timerdelete++;
 		}
+		if (dead) {
+			speed = rg.velocity;
+			CS = Mathf.Abs (speed.x) + Mathf.Abs (speed.z);
+		}
 
 		// Runs on every step while dead; timer allows the explosion push for the first 20 steps
 		// only.
@@ -98,10 +102,6 @@ public partial class OFFLINE_II : MonoBehaviour {
 			timer++;
 			if (timer <= 20) {rg.AddExplosionForce (300, TRG2.position, 500);}
 			AUD.enabled = true;
-		}
-		if (dead) {
-			speed = rg.velocity;
-			CS = Mathf.Abs (speed.x) + Mathf.Abs (speed.z);
 		}
 
 	

@@ -16,7 +16,8 @@ public class RopeDroidTests : EngineTest
 		var rb = d.Add<Rigidbody>(); rb.isKinematic = true;
 		d.Add<Animator>();
 		var o = d.Add<OFFLINE_II>();
-		o.Health = 100; o.RIGITBODIES = new[] { rb };
+		// CS starts above 0 as set in the scene, so the ragdoll is not cleaned up before it moves.
+		o.Health = 100; o.CS = 1; o.RIGITBODIES = new[] { rb };
 		o.CapsCollider = new Collider[] { d.Add<CapsuleCollider>() };
 		o.BoxColliderCollider = d.Add<BoxCollider>(); o.BoxColliderCollider.enabled = false;
 		o.AUD = d.Add<AudioSource>(); o.AUD.enabled = false;
