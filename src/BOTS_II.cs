@@ -45,7 +45,6 @@ public class BOTS_II : MonoBehaviour
 
     void Start()
     {
-        StartCoroutine(Shoot());
         Mission = FindObjectOfType<Mission_Manager>();
         rgb = GetComponent<Rigidbody>();
 
@@ -73,6 +72,7 @@ public class BOTS_II : MonoBehaviour
         OneTarget = Targets[Random.Range(0, Targets.Length)].transform;
         dist = Vector3.Distance(transform.position, OneTarget.position);
 
+        StartCoroutine(Shoot());
         StartCoroutine(SetRunRoad());
     }
     /// <summary>

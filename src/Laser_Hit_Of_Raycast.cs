@@ -57,9 +57,7 @@ public partial class Laser_Hit_Of_Raycast : MonoBehaviour
                 if ((bots.roll == false) || (bots.roll2 == false))
                 {
                     bots.URN(30);
-                    // Death is checked as health minus 30, so it relies on URN not having already
-                    // taken the damage off.
-                    if (bots.health - 30 < 0)
+                    if (bots.health <= 0)
                 {
                     
                     if (!UronSound)

@@ -1,0 +1,164 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.AI;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The offline battle as its scene holds it: ground and a decal pool, a player with three guns, stick, look and
+/// fire panels and health, bots; prefabs sit under an inactive holder.</summary>
+public abstract class PlayerRig : EngineTest
+{
+	protected Health hp; protected Offline_Pers pers; protected moveUKAZ stick; protected Animator anim;
+	protected readonly WeaponConfiguration[] guns = new WeaponConfiguration[3];
+	protected Transform prefabs;
+	/// <summary>Frames between two shots of the 0.09 s guns at the driver's 0.02 s.</summary>
+	protected const int Per = (int)(0.09f / 0.02f) + 1;
+
+	protected static PointerEventData At(float x, float y) => new PointerEventData(null) { position = new Vector2(x, y) };
+	protected static void Until(Func<bool> done)
+	{
+		for (int i = 0; i < 1000 && !done(); i++) PlayerLoop.Step();
+		Assert.True(done());
+	}
+	protected static GameObject Go(string name, float x, float y, float z, Transform parent = null)
+	{
+		var go = new GameObject(name);
+		go.transform.SetParent(parent);
+		go.transform.position = new Vector3(x, y, z);
+		return go;
+	}
+	protected static BoxCollider Box(string name, float x, float y, float z, float sx, float sy, float sz)
+	{
+		var b = Go(name, x, y, z).AddComponent<BoxCollider>();
+		b.size = new Vector3(sx, sy, sz);
+		return b;
+	}
+	static AudioClip[] Clips(int n) => Enumerable.Range(0, n).Select(_ => new AudioClip()).ToArray();
+	static T Ui<T>() where T : Component => new GameObject("ui").AddComponent<T>();
+	static POOLS Pool(string tag, int slots, GameObject item, bool decals = false)
+	{
+		var p = Go(tag, 0, 0, 0).AddComponent<POOLS>();
+		p.tag = tag; p.Decals = decals; p.Bullets = new Transform[slots]; p.Bullet = item.transform;
+		return p;
+	}
+	GameObject Bolt(string name)
+	{
+		var b = Go(name, 0, 0, 0, prefabs);
+		b.AddComponent<ParticleSystem>();
+		b.AddComponent<Laser_Hit_Of_Raycast>().Speed = 2;
+		return b;
+	}
+
+	protected PlayerRig()
+	{
+		prefabs = new GameObject("prefabs").transform;
+		prefabs.gameObject.SetActive(false);
+		Box("ground", 0, -0.5f, 0, 20, 1, 20);
+		Pool("decalpool", 2, Go("Decal", 0, 0, 0, prefabs), true);
+	}
+
+	protected void Player(string tag)
+	{
+		var body = Go("player", 0, 0, 0);
+		body.tag = tag;
+		var cc = body.AddComponent<CharacterController>();
+		cc.center = Vector3.up;
+		anim = body.AddComponent<Animator>();
+		var cam = Go("camera", 0, 1.5f, 0, body.transform);
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+		var bolt = Bolt("Bolt");
+		bolt.GetComponent<Laser_Hit_Of_Raycast>().UronSound = true;
+		for (int i = 0; i < 3; i++)
+		{
+			var g = guns[i] = Go("gun" + i, 0.3f, 1.4f, 0, body.transform).AddComponent<WeaponConfiguration>();
+			Go("muzzle", 0.3f, 1.4f, 0.4f, g.transform).AddComponent<ParticleSystem>();
+			g.Скорострельность = 0.09f; g.Максимальное_Количество_Зарядов_в_обойме = 30; g.Всего_Зарядов = 90;
+			g.ЗвукВыстрела = new AudioClip(); g.Bullet = bolt.transform;
+		}
+		guns[1].Количество_Выстрелов_Очередью = 3; guns[1].Промежуток_Между_выстрелами_Очередью = 0.05f;
+		hp = body.AddComponent<Health>();
+		hp.anim = anim; hp.IMG = new[] { Ui<Image>() }; hp.HealthSee = Ui<Image>(); hp.Text_Health = Ui<Text>();
+		stick = Ui<moveUKAZ>();
+		stick.anim = anim; stick.HP = hp; stick.charControl = cc; stick.Player = body.transform;
+		var look = Ui<NewCameraController>();
+		look.MainObjPlayer = body.transform; look.Kamera1 = cam.transform;
+		var settings = Ui<SettingsInGame>(); // its own start is the settings job's
+		settings.enabled = false; settings.sv.эффект_от_попадания = 1;
+		pers = Ui<Offline_Pers>();
+		pers.anim = anim; pers.HP = hp; pers.script = look; pers.anim_Hit = Ui<Animator>();
+		pers.Pricel = Go("crosshair", Screen.width / 2, Screen.height / 2, 0).transform;
+		pers.ВизуализацияЗарядов = Ui<Text>(); pers.Shoot_Sound = Ui<AudioSource>(); pers.Sounds = Clips(4);
+		hp.Script = pers;
+		body.AddComponent<AnimationForGuns>().Script = pers;
+	}
+
+	/// <summary>A bot (BOTS_II; a droid or a clone) at (0, 0, z) facing its target, with its side's bolt pool and spawn point.</summary>
+	protected BOTS_II Bot(bool droid, float z, Transform target)
+	{
+		string side = droid ? "d" : "c";
+		Pool("pool" + side, 3, Bolt("Bolt" + side));
+		Go("spawn", 0, 0, z).tag = side + "spwarn";
+		var d = Go("bot" + side, 0, 0, z);
+		d.tag = droid ? "droids" : "clones";
+		if (target) d.transform.LookAt(target);
+		d.AddComponent<CapsuleCollider>().center = Vector3.up;
+		d.AddComponent<NavMeshAgent>();
+		var b = d.AddComponent<BOTS_II>();
+		b.Mine_STORONA = droid; b.OneTarget = target; b.anim = d.AddComponent<Animator>(); b.AUD = d.AddComponent<AudioSource>();
+		b.ShootPoint = Go("muzzle", 0, 1.2f, z, d.transform).transform; b.PS = b.ShootPoint.gameObject.AddComponent<ParticleSystem>();
+		b.CLP = Clips(7); b.DeathSounds = Clips(3); b.SeeTarget = Clips(6);
+		return b;
+	}
+}
+
+public class GunsTests : PlayerRig
+{
+	[Fact]
+	public void Guns()
+	{
+		Player("clones");
+		Box("wall", 0, 1.5f, 20, 10, 10, 1);
+		PlayerLoop.Step();
+		var gun = guns[0];
+		var text = pers.ВизуализацияЗарядов;
+		int clip = gun.Максимальное_Количество_Зарядов_в_обойме, spare = gun.Всего_Зарядов;
+		Assert.Equal(clip + " / " + spare + " : gun0", text.text);
+		Assert.False(guns[1].gameObject.activeSelf);
+
+		pers.OnPointerDown(At(0, 0));
+		PlayerLoop.Run(Per * 3);
+		var bolts = UnityEngine.Object.FindObjectsOfType<Laser_Hit_Of_Raycast>();
+		Assert.Equal(3, bolts.Length);
+		Assert.Equal(clip - 3 + " / " + spare + " : gun0", text.text);
+		// Aimed from the muzzle at where the crosshair ray meets the wall's face.
+		var muzzle = gun.transform.GetChild(0).position;
+		Assert.True(bolts[0].transform.forward == (new Vector3(0, 1.5f, 19.5f) - muzzle).normalized);
+
+		PlayerLoop.Run(Per * clip);
+		Assert.Equal(clip, UnityEngine.Object.FindObjectsOfType<Laser_Hit_Of_Raycast>().Length);
+		pers.OnPointerUp(At(0, 0));
+		Assert.True(anim.GetBool("перезарядка"));
+		Assert.Equal("перезарядка", anim.GetCurrentStateName(0));
+		Assert.Same(pers.Sounds[0], pers.Shoot_Sound.OneShots.Last());
+		var events = anim.GetComponent<AnimationForGuns>();
+		events.Event(1);
+		Assert.Equal(clip + " / " + (spare - clip) + " : gun0", text.text);
+		events.Event(0);
+		Assert.False(anim.GetBool("перезарядка"));
+
+		pers.ResetGun();
+		Assert.True(guns[1].gameObject.activeSelf && !gun.gameObject.activeSelf);
+		pers.OnPointerDown(At(0, 0));
+		PlayerLoop.Run(Per);
+		pers.OnPointerUp(At(0, 0));
+		PlayerLoop.Run(Per * 2);
+		Assert.Equal(clip + 3, UnityEngine.Object.FindObjectsOfType<Laser_Hit_Of_Raycast>().Length);
+		Assert.Equal(clip - 1 + " / " + spare + " : gun1", text.text);
+		pers.ResetGun(); pers.ResetGun();
+		Assert.Same(gun, pers.UsetGun);
+		Assert.DoesNotContain(Debug.Logs, l => l.StartsWith("exception"));
+	}
+}
