@@ -7,11 +7,9 @@ using UnityEngine;
 public class StairDismount : MonoBehaviour
 {
     public Animator anim;
-    public bool Dead;
 
     public void DEY(int force)
     {
-        Dead = true;
         anim.enabled = false;
         foreach (Rigidbody body in GetComponentsInChildren<Rigidbody>())
         {
