@@ -8,15 +8,10 @@ namespace UnityEngine.AI
 		bool hasTarget;
 
 		public float speed { get; set; } = 3.5f;
-		public float angularSpeed { get; set; } = 120f;
-		public float acceleration { get; set; } = 8f;
 		public float stoppingDistance { get; set; }
 		public bool isStopped { get; set; }
 		public bool updateRotation { get; set; } = true;
 		public Vector3 velocity { get; set; }
-		public Vector3 destination { get { return hasTarget ? target : transform.position; } set { SetDestination(value); } }
-		/// <summary>Straight-line distance to the destination, 0 without one.</summary>
-		public float remainingDistance { get { return hasTarget ? Vector3.Distance(transform.position, target) : 0f; } }
 
 		public bool SetDestination(Vector3 target)
 		{
@@ -58,6 +53,5 @@ namespace UnityEngine.AI
 
 	public class NavMeshObstacle : Behaviour
 	{
-		public bool carving { get; set; }
 	}
 }

@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-	public enum AvatarIKGoal { LeftFoot = 0, RightFoot = 1, LeftHand = 2, RightHand = 3 }
+	public enum AvatarIKGoal { LeftHand = 2, RightHand = 3 }
 
 	public class Avatar : Object { }
 	public class AnimationClip : Object { }
@@ -26,7 +26,6 @@ namespace UnityEngine
 		[NonSerialized] readonly Dictionary<AvatarIKGoal, Vector3> ikPositions = new Dictionary<AvatarIKGoal, Vector3>();
 		[NonSerialized] readonly Dictionary<AvatarIKGoal, float> ikPositionWeights = new Dictionary<AvatarIKGoal, float>();
 
-		public float speed { get; set; } = 1f;
 		public bool applyRootMotion { get; set; }
 		public Avatar avatar { get; set; }
 
@@ -41,7 +40,6 @@ namespace UnityEngine
 
 		/// <summary>Layer -1 (the engine's "first layer that has the state") is taken as the base layer.</summary>
 		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { Enter(stateName, layer); }
-		public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity) { Enter(stateName, layer); }
 		void Enter(string stateName, int layer)
 		{
 			states[Math.Max(layer, 0)] = stateName;
@@ -56,7 +54,6 @@ namespace UnityEngine
 		public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) { ikPositions[goal] = goalPosition; }
 		public Vector3 GetIKPosition(AvatarIKGoal goal) { return ikPositions.TryGetValue(goal, out var p) ? p : Vector3.zero; }
 		public void SetIKPositionWeight(AvatarIKGoal goal, float value) { ikPositionWeights[goal] = Mathf.Clamp01(value); }
-		public float GetIKPositionWeight(AvatarIKGoal goal) { return ikPositionWeights.TryGetValue(goal, out var w) ? w : 0f; }
 
 		/// <summary>The IK pass: each frame after LateUpdate every enabled animator sends OnAnimatorIK(0) to the started, enabled scripts on its object.</summary>
 #pragma warning disable CA2255
@@ -91,6 +88,5 @@ namespace UnityEngine
 			return true;
 		}
 		public bool IsPlaying(string name) { return isPlaying && current == name; }
-		public void Stop() { isPlaying = false; current = null; }
 	}
 }

@@ -13,10 +13,6 @@ namespace UnityEngine
 		/// <summary>How many times Play started (playOnAwake included).</summary>
 		[field: NonSerialized] public int PlayCount { get; private set; }
 		public AudioClip clip { get; set; }
-		public float volume { get; set; } = 1f;
-		public float pitch { get; set; } = 1f;
-		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public bool playOnAwake { get; set; } = true;
 		[field: NonSerialized] public bool isPlaying { get; private set; }
 
@@ -26,7 +22,6 @@ namespace UnityEngine
 			isPlaying = true;
 			PlayCount++;
 		}
-		public void Stop() { isPlaying = false; }
 		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
 		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{

@@ -24,15 +24,12 @@ namespace UnityEngine
 		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
 		public float farClipPlane { get; set; } = 1000f;
-		public float depth { get; set; }
 		public bool allowMSAA { get; set; } = true;
 		/// <summary>Normalized viewport rect: (0, 0, 1, 1) is the whole screen.</summary>
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 		float? aspectOverride;
 		/// <summary>Width over height of the viewport, until set; a set value stays.</summary>
 		public float aspect { get { return aspectOverride ?? Pixels.width / Pixels.height; } set { aspectOverride = value; } }
-		public int pixelWidth { get { return (int)Pixels.width; } }
-		public int pixelHeight { get { return (int)Pixels.height; } }
 
 		Rect Pixels { get { var r = rect; return new Rect(r.x * Screen.width, r.y * Screen.height, r.width * Screen.width, r.height * Screen.height); } }
 		float TanHalf { get { return Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); } }

@@ -8,8 +8,8 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideAndDontSave = 61 }
-	public enum Space { World = 0, Self = 1 }
+	public enum HideFlags { HideAndDontSave = 61 }
+	public enum Space { Self = 1 }
 
 	public class Object
 	{
@@ -35,8 +35,6 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original) where T : Object { return (T)Scene.Clone(original, null, null, null); }
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Scene.Clone(original, parent, null, null); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Scene.Clone(original, null, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Scene.Clone(original, parent, position, rotation); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Scene.Clone(original, null, position, rotation); }
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t)
@@ -44,10 +42,8 @@ namespace UnityEngine
 			if (!Dead(obj)) Scene.pendingDestroys.Add(new KeyValuePair<float, Object>(Time.time + t, obj));
 		}
 		public static void DestroyImmediate(Object obj) { Scene.DestroyNow(obj); }
-		public static void DontDestroyOnLoad(Object target) { }
 
 		public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
-		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 		public static Object[] FindObjectsOfType(Type type)
 		{
@@ -70,7 +66,6 @@ namespace UnityEngine
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
 		public GameObject(string name, params Type[] components) : this(name, components.Contains(typeof(RectTransform)))
 		{
@@ -157,12 +152,9 @@ namespace UnityEngine
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 		public bool CompareTag(string tag) { return owner.tag == tag; }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
 		public void SendMessage(string methodName, object value = null) { owner.SendMessage(methodName, value); }
 	}
@@ -208,8 +200,6 @@ namespace UnityEngine
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public class WaitForEndOfFrame : YieldInstruction { }
-	public class WaitForFixedUpdate : YieldInstruction { }
 
 	/// <summary>A running coroutine: a stack of enumerators, stepped once a frame after Update.</summary>
 	public sealed class Coroutine : YieldInstruction
@@ -283,16 +273,6 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
-		public Transform Find(string n)
-		{
-			Transform t = this;
-			foreach (var part in n.Split('/'))
-			{
-				t = t.children.FirstOrDefault(c => c.name == part);
-				if (t == null) return null;
-			}
-			return t;
-		}
 
 		public Vector3 position
 		{
@@ -306,10 +286,8 @@ namespace UnityEngine
 		}
 		public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -323,7 +301,6 @@ namespace UnityEngine
 			return new Vector3(v.x / localScale.x, v.y / localScale.y, v.z / localScale.z);
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 		public void Translate(Vector3 translation, Space relativeTo)
@@ -339,7 +316,6 @@ namespace UnityEngine
 			else rotation = q * rotation;
 		}
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-		public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
@@ -371,7 +347,6 @@ namespace UnityEngine
 		public static void LogError(object message) { Logs.Add("error: " + message); }
 		public static void LogException(Exception exception) { Logs.Add("exception: " + exception); }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
@@ -379,7 +354,7 @@ namespace UnityEngine
 	public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 	public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
 	public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-	public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+	public class SpaceAttribute : Attribute { public SpaceAttribute(float height) { } }
 	public class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
 	public class ExecuteInEditMode : Attribute { }
 	public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }

@@ -5,11 +5,8 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51, Alpha4 = 52, Alpha5 = 53,
-		A = 97, D = 100, E = 101, F = 102, Q = 113, R = 114, S = 115, W = 119,
-		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
-		LeftShift = 304, LeftControl = 306, Mouse0 = 323, Mouse1 = 324,
+		A = 97, D = 100, S = 115, W = 119,
+		RightArrow = 275, LeftArrow = 276,
 	}
 
 	public class Input

@@ -7,7 +7,7 @@ using UnityEngine.Networking.Types;
 
 namespace UnityEngine.Networking.Types
 {
-	public enum NetworkID : ulong { Invalid = ulong.MaxValue }
+	public enum NetworkID : ulong { }
 }
 
 namespace UnityEngine.Networking.Match

@@ -10,8 +10,8 @@ using UnityEngine.Networking.Match;
 
 namespace UnityEngine.Networking
 {
-	[AttributeUsage(AttributeTargets.Field)] public class SyncVarAttribute : Attribute { public string hook; }
-	[AttributeUsage(AttributeTargets.Method)] public class CommandAttribute : Attribute { public int channel; }
+	[AttributeUsage(AttributeTargets.Field)] public class SyncVarAttribute : Attribute { }
+	[AttributeUsage(AttributeTargets.Method)] public class CommandAttribute : Attribute { }
 	[AttributeUsage(AttributeTargets.Method)] public class ServerAttribute : Attribute { }
 	[AttributeUsage(AttributeTargets.Method)] public class ClientAttribute : Attribute { }
 	[AttributeUsage(AttributeTargets.Method)] public class ClientCallbackAttribute : Attribute { }
@@ -22,7 +22,6 @@ namespace UnityEngine.Networking
 		public NetworkInstanceId(uint value) { this.value = value; }
 		public uint Value { get { return value; } }
 		public bool IsEmpty() { return value == 0; }
-		public static NetworkInstanceId Invalid = new NetworkInstanceId(uint.MaxValue);
 		public static NetworkInstanceId Zero = new NetworkInstanceId(0);
 		public static bool operator ==(NetworkInstanceId a, NetworkInstanceId b) { return a.value == b.value; }
 		public static bool operator !=(NetworkInstanceId a, NetworkInstanceId b) { return a.value != b.value; }
@@ -37,15 +36,10 @@ namespace UnityEngine.Networking
 		readonly MemoryStream stream = new MemoryStream();
 		readonly BinaryWriter w;
 		public NetworkWriter() { w = new BinaryWriter(stream, Encoding.UTF8); }
-		public int Position { get { return (int)stream.Position; } }
 		public byte[] ToArray() { w.Flush(); return stream.ToArray(); }
-		public byte[] AsArray() { return ToArray(); }
 
-		public void Write(byte value) { w.Write(value); }
 		public void Write(short value) { w.Write(value); }
-		public void Write(ushort value) { w.Write(value); }
 		public void Write(int value) { w.Write(value); }
-		public void Write(uint value) { w.Write(value); }
 		public void Write(float value) { w.Write(value); }
 		public void Write(bool value) { w.Write(value); }
 		public void Write(string value)
@@ -54,7 +48,6 @@ namespace UnityEngine.Networking
 			WritePackedUInt32((uint)bytes.Length);
 			w.Write(bytes);
 		}
-		public void Write(Vector2 value) { Write(value.x); Write(value.y); }
 		public void Write(Vector3 value) { Write(value.x); Write(value.y); Write(value.z); }
 		public void Write(Quaternion value) { Write(value.x); Write(value.y); Write(value.z); Write(value.w); }
 		public void Write(NetworkInstanceId value) { WritePackedUInt32(value.Value); }
@@ -81,13 +74,9 @@ namespace UnityEngine.Networking
 		readonly BinaryReader r;
 		public NetworkReader(byte[] buffer) { r = new BinaryReader(new MemoryStream(buffer ?? new byte[0], false), Encoding.UTF8); }
 		public NetworkReader(NetworkWriter writer) : this(writer.ToArray()) { }
-		public int Position { get { return (int)r.BaseStream.Position; } }
 
-		public byte ReadByte() { return r.ReadByte(); }
 		public short ReadInt16() { return r.ReadInt16(); }
-		public ushort ReadUInt16() { return r.ReadUInt16(); }
 		public int ReadInt32() { return r.ReadInt32(); }
-		public uint ReadUInt32() { return r.ReadUInt32(); }
 		public float ReadSingle() { return r.ReadSingle(); }
 		public bool ReadBoolean() { return r.ReadBoolean(); }
 		public string ReadString()
@@ -97,7 +86,6 @@ namespace UnityEngine.Networking
 			if (bytes.Length != count) throw new EndOfStreamException("ReadString out of range");
 			return Encoding.UTF8.GetString(bytes);
 		}
-		public Vector2 ReadVector2() { return new Vector2(ReadSingle(), ReadSingle()); }
 		public Vector3 ReadVector3() { return new Vector3(ReadSingle(), ReadSingle(), ReadSingle()); }
 		public Quaternion ReadQuaternion() { return new Quaternion(ReadSingle(), ReadSingle(), ReadSingle(), ReadSingle()); }
 		public NetworkInstanceId ReadNetworkId() { return new NetworkInstanceId(ReadPackedUInt32()); }
@@ -130,7 +118,6 @@ namespace UnityEngine.Networking
 		public GameObject playerObject;
 		/// <summary>Connection 0 is the host's own client in this process.</summary>
 		public bool isLocal { get { return connectionId == 0; } }
-		public NetworkConnection() { }
 		public NetworkConnection(int connectionId) { this.connectionId = connectionId; }
 	}
 
@@ -140,7 +127,6 @@ namespace UnityEngine.Networking
 		[NonSerialized] internal bool server, client, localPlayer, authority;
 		public NetworkInstanceId netId { get { return id; } }
 		public bool isServer { get { return server; } }
-		public bool isClient { get { return client; } }
 		public bool isLocalPlayer { get { return localPlayer; } }
 		public bool hasAuthority { get { return authority; } }
 
@@ -160,7 +146,6 @@ namespace UnityEngine.Networking
 		[NonSerialized] uint dirtyBits;
 		NetworkIdentity identity { get { return GetComponent<NetworkIdentity>(); } }
 		public bool isServer { get { var i = identity; return i != null && i.isServer; } }
-		public bool isClient { get { var i = identity; return i != null && i.isClient; } }
 		public bool isLocalPlayer { get { var i = identity; return i != null && i.isLocalPlayer; } }
 		public bool hasAuthority { get { var i = identity; return i != null && i.hasAuthority; } }
 		public NetworkInstanceId netId { get { var i = identity; return i != null ? i.netId : NetworkInstanceId.Zero; } }
@@ -168,7 +153,6 @@ namespace UnityEngine.Networking
 		/// <summary>Public here (protected in the engine) so a host can read it back.</summary>
 		public uint syncVarDirtyBits { get { return dirtyBits; } }
 		public void SetDirtyBit(uint dirtyBit) { dirtyBits |= dirtyBit; }
-		public void ClearAllDirtyBits() { dirtyBits = 0; }
 		protected void SetSyncVar<T>(T value, ref T fieldValue, uint dirtyBit)
 		{
 			if (EqualityComparer<T>.Default.Equals(value, fieldValue)) return;
@@ -258,8 +242,6 @@ namespace UnityEngine.Networking
 		static uint lastId;
 		static readonly Dictionary<NetworkInstanceId, NetworkIdentity> spawned = new Dictionary<NetworkInstanceId, NetworkIdentity>();
 		public static bool active { get; internal set; }
-		/// <summary>The server copies in this process, by netId.</summary>
-		public static Dictionary<NetworkInstanceId, NetworkIdentity> objects { get { return spawned; } }
 
 		internal static NetworkIdentity Find(NetworkInstanceId id)
 		{
@@ -345,7 +327,6 @@ namespace UnityEngine.Networking
 	{
 		public static NetworkManager singleton;
 		public string networkAddress = "localhost";
-		public int networkPort = 7777;
 		public string serverBindAddress = "";
 		public GameObject playerPrefab;
 		public NetworkMatch matchMaker;

@@ -5,8 +5,8 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-	[Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+	public enum ForceMode { Force = 0, Impulse = 1, Acceleration = 5 }
+	[Flags] public enum CollisionFlags { None = 0, Below = 4 }
 
 	public struct LayerMask
 	{
@@ -31,8 +31,6 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
 		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
-		/// <summary>World axis-aligned bounds; empty when the collider is disabled or its object inactive.</summary>
-		public Bounds bounds { get { return Live ? WorldBounds() : new Bounds(); } }
 
 		internal bool Live { get { return !destroyed && enabled && gameObject != null && gameObject.activeInHierarchy; } }
 		internal virtual Bounds WorldBounds() { return BoxBounds(Vector3.zero, Vector3.one); }

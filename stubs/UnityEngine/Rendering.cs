@@ -19,18 +19,12 @@ namespace UnityEngine
 			get { return shared.Length > 0 ? shared[0] : null; }
 			set { if (shared.Length == 0) shared = new Material[1]; shared[0] = value; }
 		}
-		public Material[] sharedMaterials { get { return (Material[])shared.Clone(); } set { shared = value == null ? new Material[0] : (Material[])value.Clone(); } }
 
 		/// <summary>This renderer's own copy of its first material, made on first access (a default one if it has none).</summary>
 		public Material material
 		{
 			get { if (shared.Length == 0) shared = new Material[1]; return Instance(0); }
 			set { sharedMaterial = value; if (value != null) owned.Add(value); }
-		}
-		public Material[] materials
-		{
-			get { for (int i = 0; i < shared.Length; i++) Instance(i); return (Material[])shared.Clone(); }
-			set { sharedMaterials = value; foreach (var m in shared) if (m != null) owned.Add(m); }
 		}
 		Material Instance(int i)
 		{
@@ -59,14 +53,12 @@ namespace UnityEngine
 	}
 
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { }
 
 	public class LineRenderer : Renderer
 	{
 		Vector3[] positions = { Vector3.zero, Vector3.forward };
 		public Color startColor { get; set; } = Color.white;
 		public Color endColor { get; set; } = Color.white;
-		public int positionCount { get { return positions.Length; } set { Array.Resize(ref positions, Math.Max(0, value)); } }
 		public void SetPosition(int index, Vector3 position)
 		{
 			if (index < 0 || index >= positions.Length) { Debug.LogError("LineRenderer.SetPosition index out of bounds!"); return; }
@@ -105,21 +97,12 @@ namespace UnityEngine
 			foreach (var p in source.offsets) offsets[p.Key] = p.Value;
 		}
 		public Shader shader { get; set; }
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
 
 		public void SetFloat(string name, float value) { floats[name] = value; }
 		public float GetFloat(string name) { return floats.TryGetValue(name, out var v) ? v : 0f; }
-		public void SetInt(string name, int value) { floats[name] = value; }
-		public int GetInt(string name) { return (int)GetFloat(name); }
 		public void SetVector(string name, Vector4 value) { vectors[name] = value; }
 		public Vector4 GetVector(string name) { return vectors.TryGetValue(name, out var v) ? v : Vector4.zero; }
 		public void SetColor(string name, Color value) { vectors[name] = value; }
-		/// <summary>An unset colour reads white, the usual default of a shader's colour property.</summary>
-		public Color GetColor(string name) { return vectors.TryGetValue(name, out var v) ? (Color)v : Color.white; }
-		public void SetTexture(string name, Texture value) { textures[name] = value; }
-		public Texture GetTexture(string name) { return textures.TryGetValue(name, out var t) ? t : null; }
 		public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
 		public Vector2 GetTextureOffset(string name) { return offsets.TryGetValue(name, out var v) ? v : Vector2.zero; }
 	}
@@ -128,7 +111,6 @@ namespace UnityEngine
 	{
 		internal static readonly Dictionary<string, Shader> found = new Dictionary<string, Shader>();
 		Shader() { }
-		public bool isSupported { get { return true; } }
 		/// <summary>Every shader name is found (the same Shader object for the same name).</summary>
 		public static Shader Find(string name)
 		{
@@ -142,10 +124,6 @@ namespace UnityEngine
 	{
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
-	}
-	public class Texture2D : Texture
-	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 	}
 	public class RenderTexture : Texture
 	{
@@ -194,7 +172,6 @@ namespace UnityEngine
 	public class LODGroup : Component
 	{
 		LOD[] lods = new LOD[0];
-		public int lodCount { get { return lods.Length; } }
 		public float size { get; set; } = 1f;
 		public Vector3 localReferencePoint { get; set; }
 		[field: NonSerialized] public int RecalculateBoundsCount { get; private set; }
@@ -234,12 +211,10 @@ namespace UnityEngine
 	{
 		public bool isPlaying { get; private set; }
 		[field: NonSerialized] public int PlayCount { get; private set; }
-		[field: NonSerialized] public int EmittedCount { get; private set; }
 		public void Play() { Play(true); }
 		public void Play(bool withChildren) { foreach (var ps in Family(withChildren)) { ps.isPlaying = true; ps.PlayCount++; } }
 		public void Stop() { Stop(true); }
 		public void Stop(bool withChildren) { foreach (var ps in Family(withChildren)) ps.isPlaying = false; }
-		public void Emit(int count) { EmittedCount += count; }
 		IEnumerable<ParticleSystem> Family(bool withChildren)
 		{
 			yield return this;
@@ -247,7 +222,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperLeft, UpperCenter }
 	public class GUIStyleState { public Color textColor { get; set; } = Color.black; }
 	public class GUIStyle
 	{
@@ -258,7 +233,6 @@ namespace UnityEngine
 	public class GUIContent
 	{
 		public string text { get; set; } = "";
-		public GUIContent() { }
 		public GUIContent(string text) { this.text = text; }
 	}
 
@@ -266,9 +240,6 @@ namespace UnityEngine
 	{
 		/// <summary>The labels drawn in the last OnGUI pass (cleared as each pass starts).</summary>
 		public static readonly List<(Rect position, string text, GUIStyle style)> Labels = new List<(Rect, string, GUIStyle)>();
-		public static void Label(Rect position, string text) { Labels.Add((position, text, null)); }
-		public static void Label(Rect position, string text, GUIStyle style) { Labels.Add((position, text, style)); }
-		public static void Label(Rect position, GUIContent content) { Labels.Add((position, content?.text, null)); }
 		public static void Label(Rect position, GUIContent content, GUIStyle style) { Labels.Add((position, content?.text, style)); }
 	}
 

@@ -83,14 +83,9 @@ namespace UnityEngine
 			Save();
 		}
 		public static void SetInt(string key, int value) { Set(Data.ints, key, value); }
-		public static void SetFloat(string key, float value) { Set(Data.floats, key, value); }
 		public static void SetString(string key, string value) { Set(Data.strings, key, value ?? ""); }
 		public static int GetInt(string key, int defaultValue = 0) { return Data.ints.TryGetValue(key, out var v) ? v : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { return Data.floats.TryGetValue(key, out var v) ? v : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return Data.strings.TryGetValue(key, out var v) ? v : defaultValue; }
-		public static bool HasKey(string key) { var d = Data; return d.ints.ContainsKey(key) || d.floats.ContainsKey(key) || d.strings.ContainsKey(key); }
-		public static void DeleteKey(string key) { var d = Data; d.ints.Remove(key); d.floats.Remove(key); d.strings.Remove(key); Save(); }
-		public static void DeleteAll() { store = new Store(); loadedFrom = FilePath; Save(); }
 		public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Data, options)); }
 	}
 
@@ -145,7 +140,6 @@ namespace UnityEngine
 		public int width { get; set; }
 		public int height { get; set; }
 		public int refreshRate { get; set; }
-		public override string ToString() { return width + " x " + height + " @ " + refreshRate + "Hz"; }
 	}
 
 	public static class Screen
@@ -180,7 +174,6 @@ namespace UnityEngine
 		Display() { renderingWidth = systemWidth; renderingHeight = systemHeight; }
 
 		public static Display main { get { return mainDisplay; } }
-		public static Display[] displays { get { return new[] { mainDisplay }; } }
 		public int systemWidth { get { return Screen.DefaultWidth; } }
 		public int systemHeight { get { return Screen.DefaultHeight; } }
 		public int renderingWidth { get; private set; }
@@ -194,7 +187,6 @@ namespace UnityEngine
 		static int level = levels.Length - 1;
 		static QualitySettings() { PlayerLoop.OnReset += () => level = levels.Length - 1; }
 
-		public static string[] names { get { return (string[])levels.Clone(); } }
 		public static int GetQualityLevel() { return level; }
 		public static void SetQualityLevel(int index) { SetQualityLevel(index, true); }
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = Mathf.Clamp(index, 0, levels.Length - 1); }

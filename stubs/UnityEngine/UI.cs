@@ -39,16 +39,13 @@ namespace UnityEngine.UI
 
 	public class Selectable : MonoBehaviour
 	{
-		public bool interactable { get; set; } = true;
 	}
 
 	public class Slider : Selectable
 	{
 		[SerializeField] float m_MinValue, m_MaxValue = 1f, m_Value;
 		[SerializeField] bool m_WholeNumbers;
-		public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value); } }
 		public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value); } }
-		public bool wholeNumbers { get { return m_WholeNumbers; } set { m_WholeNumbers = value; Set(m_Value); } }
 		public float value { get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; } set { Set(value); } }
 		void Set(float input)
 		{
@@ -70,9 +67,8 @@ namespace UnityEngine.UI
 
 	public class Scrollbar : Selectable
 	{
-		[SerializeField] float m_Value, m_Size = 0.2f;
+		[SerializeField] float m_Value;
 		public float value { get { return m_Value; } set { m_Value = Mathf.Clamp01(value); } }
-		public float size { get { return m_Size; } set { m_Size = Mathf.Clamp01(value); } }
 	}
 
 	public class Dropdown : Selectable
@@ -110,7 +106,6 @@ namespace UnityEngine.UI
 			foreach (var s in options) m_Options.Add(new OptionData(s));
 			RefreshShownValue();
 		}
-		public void AddOptions(List<OptionData> options) { m_Options.AddRange(options); RefreshShownValue(); }
 		public void RefreshShownValue()
 		{
 			if (m_CaptionText == null) return;

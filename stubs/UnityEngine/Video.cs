@@ -29,7 +29,6 @@ namespace UnityEngine.Video
 		[field: NonSerialized] public double time { get; set; }
 		public double length { get { return clip != null ? clip.length : 0.0; } }
 		public ulong frameCount { get { return clip != null ? clip.frameCount : 0; } }
-		public float frameRate { get { return clip != null ? (float)clip.frameRate : 0f; } }
 		public long frame
 		{
 			get
@@ -49,7 +48,6 @@ namespace UnityEngine.Video
 			isPlaying = true;
 			isPaused = false;
 		}
-		public void Pause() { if (!begun) return; isPlaying = false; isPaused = true; }
 		public void Stop() { begun = false; isPlaying = false; isPaused = false; autoPlayPending = false; time = 0; }
 
 		void OnEnable() { autoPlayPending = true; }
