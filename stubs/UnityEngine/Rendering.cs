@@ -10,7 +10,7 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		Material[] shared = new Material[0];
-		// Materials this renderer instantiated (or was given through material/materials); a clone starts owning none.
+		// Materials this renderer instantiated (or was given through material); a clone starts owning none.
 		[NonSerialized] readonly HashSet<Material> owned = new HashSet<Material>(ReferenceEqualityComparer.Instance);
 		public bool enabled { get; set; } = true;
 
@@ -84,7 +84,6 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 		readonly Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
-		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 		readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 		public Material(Shader shader) { this.shader = shader; }
 		public Material(Material source)
@@ -93,7 +92,6 @@ namespace UnityEngine
 			name = source.name;
 			foreach (var p in source.floats) floats[p.Key] = p.Value;
 			foreach (var p in source.vectors) vectors[p.Key] = p.Value;
-			foreach (var p in source.textures) textures[p.Key] = p.Value;
 			foreach (var p in source.offsets) offsets[p.Key] = p.Value;
 		}
 		public Shader shader { get; set; }

@@ -44,13 +44,11 @@ namespace UnityEngine.UI
 	public class Slider : Selectable
 	{
 		[SerializeField] float m_MinValue, m_MaxValue = 1f, m_Value;
-		[SerializeField] bool m_WholeNumbers;
 		public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value); } }
-		public float value { get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; } set { Set(value); } }
+		public float value { get { return m_Value; } set { Set(value); } }
 		void Set(float input)
 		{
-			float v = Mathf.Clamp(input, m_MinValue, m_MaxValue);
-			m_Value = m_WholeNumbers ? Mathf.Round(v) : v;
+			m_Value = Mathf.Clamp(input, m_MinValue, m_MaxValue);
 		}
 	}
 

@@ -25,7 +25,6 @@ namespace UnityEngine.Video
 		public bool playOnAwake { get; set; } = true;
 		public bool isLooping { get; set; }
 		[field: NonSerialized] public bool isPlaying { get; private set; }
-		[field: NonSerialized] public bool isPaused { get; private set; }
 		[field: NonSerialized] public double time { get; set; }
 		public double length { get { return clip != null ? clip.length : 0.0; } }
 		public ulong frameCount { get { return clip != null ? clip.frameCount : 0; } }
@@ -43,12 +42,11 @@ namespace UnityEngine.Video
 		{
 			if (!isActiveAndEnabled) return;
 			autoPlayPending = false;
-			if (begun && !isPaused && time >= length) time = 0;
+			if (begun && time >= length) time = 0;
 			begun = true;
 			isPlaying = true;
-			isPaused = false;
 		}
-		public void Stop() { begun = false; isPlaying = false; isPaused = false; autoPlayPending = false; time = 0; }
+		public void Stop() { begun = false; isPlaying = false; autoPlayPending = false; time = 0; }
 
 		void OnEnable() { autoPlayPending = true; }
 		void OnDisable() { Stop(); }
