@@ -2,28 +2,28 @@ using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
 
-public class BattlePointsTests : EngineTest
+public class BattlePointsTests : Btl
 {
 	// A soldier: its body holds the team tag; a child point senses enemies through a wide trigger.
 	static BOTS_Battle_Point Soldier(string n, string tag, float z, CommanderOfTeam boss)
 	{
-		var body = Btl.Go(n, tag, 0, z);
-		body.Put<CapsuleCollider>(); body.Put<Rigidbody>().isKinematic = true;
-		var nav = body.Put<NavMeshAgent>(); nav.stoppingDistance = 15;
-		var p = Btl.Go(n + "p", null, 0, z, body.transform);
-		var sense = p.Put<SphereCollider>(); sense.isTrigger = true; sense.radius = 15;
-		var bp = p.Put<BOTS_Battle_Point>();
+		var body = Go(n, new Vector3(0, 0, z), tag: tag);
+		body.Add<CapsuleCollider>(); body.Add<Rigidbody>().isKinematic = true;
+		var nav = body.Add<NavMeshAgent>(); nav.stoppingDistance = 15;
+		var p = Go(n + "p", new Vector3(0, 0, z), body.transform);
+		var sense = p.Add<SphereCollider>(); sense.isTrigger = true; sense.radius = 15;
+		var bp = p.Add<BOTS_Battle_Point>();
 		bp.Parrent = body.transform; bp.nav = nav; bp.Commander = boss; bp.ShootPoint = p.transform;
-		bp.MainTarget = bp.Target = Btl.Go(n + "goal", null, 0, z).transform;
+		bp.MainTarget = bp.Target = Go(n + "goal", new Vector3(0, 0, z)).transform;
 		return bp;
 	}
 
 	[Fact]
 	public void BattlePoints()
 	{
-		var pc = Btl.Pool("poolc"); Btl.Pool("poold");
-		var boss = Btl.Go("boss").Put<CommanderOfTeam>(); boss.Targets = new Transform[2];
-		var dboss = Btl.Go("dboss").Put<CommanderOfTeam>(); dboss.Targets = new Transform[2];
+		var pc = BoltPool("poolc"); BoltPool("poold");
+		var boss = Go("boss").Add<CommanderOfTeam>(); boss.Targets = new Transform[2];
+		var dboss = Go("dboss").Add<CommanderOfTeam>(); dboss.Targets = new Transform[2];
 		var c = Soldier("C", "clones", 0, boss); var d = Soldier("D", "droids", 13, dboss);
 		// Each senses the other, reports it to its commander, sees it down its ray and fires.
 		PlayerLoop.Step();
@@ -31,9 +31,9 @@ public class BattlePointsTests : EngineTest
 		Assert.Same(c.Parrent, dboss.Targets[0]);
 		Assert.Same(d.Parrent, c.Target);
 		Assert.True(c.Shoot && d.Shoot);
-		Assert.Single(Btl.Shots(pc), t => t.name == "Cp");
+		Assert.Single(Shots(pc), t => t.name == "Cp");
 		PlayerLoop.Run(40);
-		Assert.Equal(2, Btl.Shots(pc).Length);
+		Assert.Equal(2, Shots(pc).Length);
 		// Bolts hit as their flight would: 30 a hit while health lasts, the hit after it kills.
 		int hits = 0;
 		for (; d.Health > 0; hits++) d.Death();
@@ -48,18 +48,18 @@ public class BattlePointsTests : EngineTest
 		PlayerLoop.Run(50);
 		Assert.True(d == null && body.GetComponent<NavMeshAgent>() == null);
 		// The shooter stops on the dead enemy and forgets it.
-		Assert.Equal(2, Btl.Shots(pc).Length);
+		Assert.Equal(2, Shots(pc).Length);
 		Assert.Null(c.BadBoy);
-		Assert.DoesNotContain(Debug.Logs, l => l.StartsWith("exception"));
+		NoExceptions();
 	}
 
 	[Fact]
 	public void BattlePointFriends()
 	{
-		var pc = Btl.Pool("poolc"); Btl.Pool("poold");
-		var boss = Btl.Go("boss").Put<CommanderOfTeam>(); boss.Targets = new Transform[2];
+		var pc = BoltPool("poolc"); BoltPool("poold");
+		var boss = Go("boss").Add<CommanderOfTeam>(); boss.Targets = new Transform[2];
 		var b = Soldier("B", "clones", 0, boss); var a = Soldier("A", "clones", 5, boss);
-		var x = Soldier("X", "droids", 10, Btl.Go("dboss").Put<CommanderOfTeam>());
+		var x = Soldier("X", "droids", 10, Go("dboss").Add<CommanderOfTeam>());
 		x.Commander.Targets = new Transform[1];
 		// B senses the droid but its ray meets friend A in between: only A fires.
 		PlayerLoop.Run(10);
@@ -67,6 +67,6 @@ public class BattlePointsTests : EngineTest
 		Assert.Same(x.Parrent, boss.Targets[0]);
 		Assert.False(b.Shoot);
 		Assert.True(a.Shoot);
-		Assert.Equal("Ap", Assert.Single(Btl.Shots(pc)).name);
+		Assert.Equal("Ap", Assert.Single(Shots(pc)).name);
 	}
 }

@@ -8,7 +8,7 @@ public class BoltsTests : PlayerRig
 	public void Bolts()
 	{
 		Player("clones");
-		var wall = Box("wall", 0, 1.5f, 20, 10, 10, 1);
+		var wall = Box(new Vector3(0, 1.5f, 20), new Vector3(10, 10, 1), "wall");
 		var droid = Bot(true, 10, hp.transform);
 		PlayerLoop.Step();
 		float full = hp.health;
@@ -20,7 +20,7 @@ public class BoltsTests : PlayerRig
 
 		// A shotgun's pellets hurt the droid the same 30, as the engine reports their collision.
 		int left = droid.health - 30;
-		Go("shotgun", 0, 0, 0).AddComponent<KARTECHNICA>().SendMessage("OnParticleCollision", droid.gameObject);
+		Go("shotgun").AddComponent<KARTECHNICA>().SendMessage("OnParticleCollision", droid.gameObject);
 		Assert.Equal(left, droid.health);
 		int hits = Mathf.CeilToInt(left / 30f);
 		pers.OnPointerDown(At(0, 0));
@@ -44,15 +44,15 @@ public class BoltsTests : PlayerRig
 		Assert.Equal(heard.Count(c => c == guns[0].ЗвукВыстрела) % 2, decals.Nomer);
 		Assert.All(decals.Bullets, d => Assert.True(d.parent == wall.transform && d.lossyScale == Vector3.one * 0.5f));
 
-		var pool = Go("pool", 0, 0, 0).AddComponent<bullet_pool>();
-		pool.pools = new() { new bullet_pool.Pool { tag = "shell", bullet = Go("Shell", 0, 0, 0, prefabs), count = 2 } };
+		var pool = Go("pool").AddComponent<bullet_pool>();
+		pool.pools = new() { new bullet_pool.Pool { tag = "shell", bullet = Go("Shell", default, prefabs), count = 2 } };
 		PlayerLoop.Step();
 		var first = bullet_pool.Instance.GetBulletFromPool("shell", Vector3.up, Quaternion.identity);
 		bullet_pool.Instance.GetBulletFromPool("shell", Vector3.up, Quaternion.identity);
 		Assert.Same(first, bullet_pool.Instance.GetBulletFromPool("shell", Vector3.one, Quaternion.identity));
 		Assert.True(first.activeSelf && first.transform.position == Vector3.one);
 		Assert.Null(bullet_pool.Instance.GetBulletFromPool("none", Vector3.up, Quaternion.identity));
-		Assert.DoesNotContain(Debug.Logs, l => l.StartsWith("exception"));
+		NoExceptions();
 	}
 
 	[Fact]

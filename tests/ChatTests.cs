@@ -49,7 +49,7 @@ public class ChatTests : EngineTest
 			Assert.Equal(100, c.chat.localPosition.y);
 			Assert.False(c.GoLast);
 		}
-		Net.NoErrors();
+		NoExceptions(errors: true);
 	}
 
 	[Fact]

@@ -3,31 +3,31 @@ using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
 
-public class CoverFightTests : EngineTest
+public class CoverFightTests : Btl
 {
 	static BOTS_V Clone(string n, float z)
 	{
-		var g = Btl.Go(n, "clones", 0, z);
-		g.Put<CapsuleCollider>(); g.Put<Animator>(); g.Put<NavMeshAgent>();
-		var v = g.Put<BOTS_V>();
-		v.ShootPoint = Btl.Point(g);
+		var g = Go(n, new Vector3(0, 0, z), tag: "clones");
+		g.Add<CapsuleCollider>(); g.Add<Animator>(); g.Add<NavMeshAgent>();
+		var v = g.Add<BOTS_V>();
+		v.ShootPoint = Point(g);
 		return v;
 	}
 
 	[Fact]
 	public void CoverFight()
 	{
-		var pool = Btl.Pool("poolc");
-		Btl.Go("front", "front1");
-		var zone = Btl.Go("zone");
-		var box = zone.Put<BoxCollider>(); box.isTrigger = true; box.size = new Vector3(10, 4, 10);
-		var u = zone.Put<ukritiya>();
-		u.AllUkritiya = new[] { Btl.Go("1", null, -2, 2).transform, Btl.Go("2", null, 2, 2).transform };
+		var pool = BoltPool("poolc");
+		Go("front", tag: "front1");
+		var zone = Go("zone");
+		var box = zone.Add<BoxCollider>(); box.isTrigger = true; box.size = new Vector3(10, 4, 10);
+		var u = zone.Add<ukritiya>();
+		u.AllUkritiya = new[] { Go("1", new Vector3(-2, 0, 2)).transform, Go("2", new Vector3(2, 0, 2)).transform };
 		u.Clones = new Transform[2]; u.Droids = new Transform[2];
-		var menager = Btl.Go("menager").Put<UkritieMenager>();
+		var menager = Go("menager").Add<UkritieMenager>();
 		menager.All_UKRITIYA = new[] { zone.transform };
 		var a = Clone("A", -10); var b = Clone("B", -20);
-		var d = Btl.Go("D", "droids", 0, 30); d.Put<BoxCollider>();
+		var d = Go("D", new Vector3(0, 0, 30), tag: "droids"); d.Add<BoxCollider>();
 		// The clones run to the front; entering the zone each takes the next free cover point.
 		PlayerLoop.Run(400);
 		Assert.Same(zone.transform, menager.MainFront);
@@ -47,10 +47,10 @@ public class CoverFightTests : EngineTest
 		a.WheryShoot();
 		Assert.True(a.OpenFire);
 		PlayerLoop.Run(275);
-		Assert.Equal(11, Btl.Shots(pool).Count(t => t.name == "A"));
+		Assert.Equal(11, Shots(pool).Count(t => t.name == "A"));
 		Assert.Equal((0, 0f), (an.GetInteger("attack"), an.GetLayerWeight(1)));
 		Assert.False(a.OpenFire);
 		Assert.Equal(Vector3.Distance(zone.transform.position, d.transform.position), u.Dist);
-		Assert.DoesNotContain(Debug.Logs, l => l.StartsWith("exception"));
+		NoExceptions();
 	}
 }

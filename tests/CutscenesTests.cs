@@ -6,8 +6,6 @@ using Xunit;
 
 public class CutscenesTests : EngineTest
 {
-	static T Add<T>() where T : Component { return new GameObject(typeof(T).Name).AddComponent<T>(); }
-
 	[Fact]
 	public void Cutscenes()
 	{
@@ -92,6 +90,6 @@ public class CutscenesTests : EngineTest
 		// The shake lasts 1 s, then the camera eases back for 15 s.
 		PlayerLoop.Run(700);
 		Assert.True((cam.transform.localPosition - start).magnitude < 1e-3f);
-		Assert.DoesNotContain(Debug.Logs, l => l.StartsWith("exception"));
+		NoExceptions();
 	}
 }

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.AI;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -16,36 +15,14 @@ public abstract class PlayerRig : EngineTest
 	/// <summary>Frames between two shots of the 0.09 s guns at the driver's 0.02 s.</summary>
 	protected const int Per = (int)(0.09f / 0.02f) + 1;
 
-	protected static PointerEventData At(float x, float y) => new PointerEventData(null) { position = new Vector2(x, y) };
 	protected static void Until(Func<bool> done)
 	{
 		for (int i = 0; i < 1000 && !done(); i++) PlayerLoop.Step();
 		Assert.True(done());
 	}
-	protected static GameObject Go(string name, float x, float y, float z, Transform parent = null)
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent);
-		go.transform.position = new Vector3(x, y, z);
-		return go;
-	}
-	protected static BoxCollider Box(string name, float x, float y, float z, float sx, float sy, float sz)
-	{
-		var b = Go(name, x, y, z).AddComponent<BoxCollider>();
-		b.size = new Vector3(sx, sy, sz);
-		return b;
-	}
-	static AudioClip[] Clips(int n) => Enumerable.Range(0, n).Select(_ => new AudioClip()).ToArray();
-	static T Ui<T>() where T : Component => new GameObject("ui").AddComponent<T>();
-	static POOLS Pool(string tag, int slots, GameObject item, bool decals = false)
-	{
-		var p = Go(tag, 0, 0, 0).AddComponent<POOLS>();
-		p.tag = tag; p.Decals = decals; p.Bullets = new Transform[slots]; p.Bullet = item.transform;
-		return p;
-	}
 	GameObject Bolt(string name)
 	{
-		var b = Go(name, 0, 0, 0, prefabs);
+		var b = Go(name, default, prefabs);
 		b.AddComponent<ParticleSystem>();
 		b.AddComponent<Laser_Hit_Of_Raycast>().Speed = 2;
 		return b;
@@ -55,42 +32,42 @@ public abstract class PlayerRig : EngineTest
 	{
 		prefabs = new GameObject("prefabs").transform;
 		prefabs.gameObject.SetActive(false);
-		Box("ground", 0, -0.5f, 0, 20, 1, 20);
-		Pool("decalpool", 2, Go("Decal", 0, 0, 0, prefabs), true);
+		Box(new Vector3(0, -0.5f, 0), new Vector3(20, 1, 20), "ground");
+		Pool("decalpool", 2, Go("Decal", default, prefabs), true);
 	}
 
 	protected void Player(string tag)
 	{
-		var body = Go("player", 0, 0, 0);
+		var body = Go("player");
 		body.tag = tag;
 		var cc = body.AddComponent<CharacterController>();
 		cc.center = Vector3.up;
 		anim = body.AddComponent<Animator>();
-		var cam = Go("camera", 0, 1.5f, 0, body.transform);
+		var cam = Go("camera", new Vector3(0, 1.5f, 0), body.transform);
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>();
 		var bolt = Bolt("Bolt");
 		bolt.GetComponent<Laser_Hit_Of_Raycast>().UronSound = true;
 		for (int i = 0; i < 3; i++)
 		{
-			var g = guns[i] = Go("gun" + i, 0.3f, 1.4f, 0, body.transform).AddComponent<WeaponConfiguration>();
-			Go("muzzle", 0.3f, 1.4f, 0.4f, g.transform).AddComponent<ParticleSystem>();
+			var g = guns[i] = Go("gun" + i, new Vector3(0.3f, 1.4f, 0), body.transform).AddComponent<WeaponConfiguration>();
+			Go("muzzle", new Vector3(0.3f, 1.4f, 0.4f), g.transform).AddComponent<ParticleSystem>();
 			g.Скорострельность = 0.09f; g.Максимальное_Количество_Зарядов_в_обойме = 30; g.Всего_Зарядов = 90;
 			g.ЗвукВыстрела = new AudioClip(); g.Bullet = bolt.transform;
 		}
 		guns[1].Количество_Выстрелов_Очередью = 3; guns[1].Промежуток_Между_выстрелами_Очередью = 0.05f;
 		hp = body.AddComponent<Health>();
-		hp.anim = anim; hp.IMG = new[] { Ui<Image>() }; hp.HealthSee = Ui<Image>(); hp.Text_Health = Ui<Text>();
-		stick = Ui<moveUKAZ>();
+		hp.anim = anim; hp.IMG = new[] { Add<Image>("ui") }; hp.HealthSee = Add<Image>("ui"); hp.Text_Health = Add<Text>("ui");
+		stick = Add<moveUKAZ>("ui");
 		stick.anim = anim; stick.HP = hp; stick.charControl = cc; stick.Player = body.transform;
-		var look = Ui<NewCameraController>();
+		var look = Add<NewCameraController>("ui");
 		look.MainObjPlayer = body.transform; look.Kamera1 = cam.transform;
-		var settings = Ui<SettingsInGame>(); // its own start is the settings job's
+		var settings = Add<SettingsInGame>("ui"); // its own start is the settings job's
 		settings.enabled = false; settings.sv.эффект_от_попадания = 1;
-		pers = Ui<Offline_Pers>();
-		pers.anim = anim; pers.HP = hp; pers.script = look; pers.anim_Hit = Ui<Animator>();
-		pers.Pricel = Go("crosshair", Screen.width / 2, Screen.height / 2, 0).transform;
-		pers.ВизуализацияЗарядов = Ui<Text>(); pers.Shoot_Sound = Ui<AudioSource>(); pers.Sounds = Clips(4);
+		pers = Add<Offline_Pers>("ui");
+		pers.anim = anim; pers.HP = hp; pers.script = look; pers.anim_Hit = Add<Animator>("ui");
+		pers.Pricel = Go("crosshair", new Vector3(Screen.width / 2, Screen.height / 2, 0)).transform;
+		pers.ВизуализацияЗарядов = Add<Text>("ui"); pers.Shoot_Sound = Add<AudioSource>("ui"); pers.Sounds = Clips(4);
 		hp.Script = pers;
 		body.AddComponent<AnimationForGuns>().Script = pers;
 	}
@@ -100,15 +77,15 @@ public abstract class PlayerRig : EngineTest
 	{
 		string side = droid ? "d" : "c";
 		Pool("pool" + side, 3, Bolt("Bolt" + side));
-		Go("spawn", 0, 0, z).tag = side + "spwarn";
-		var d = Go("bot" + side, 0, 0, z);
+		Go("spawn", new Vector3(0, 0, z)).tag = side + "spwarn";
+		var d = Go("bot" + side, new Vector3(0, 0, z));
 		d.tag = droid ? "droids" : "clones";
 		if (target) d.transform.LookAt(target);
 		d.AddComponent<CapsuleCollider>().center = Vector3.up;
 		d.AddComponent<NavMeshAgent>();
 		var b = d.AddComponent<BOTS_II>();
 		b.Mine_STORONA = droid; b.OneTarget = target; b.anim = d.AddComponent<Animator>(); b.AUD = d.AddComponent<AudioSource>();
-		b.ShootPoint = Go("muzzle", 0, 1.2f, z, d.transform).transform; b.PS = b.ShootPoint.gameObject.AddComponent<ParticleSystem>();
+		b.ShootPoint = Go("muzzle", new Vector3(0, 1.2f, z), d.transform).transform; b.PS = b.ShootPoint.gameObject.AddComponent<ParticleSystem>();
 		b.CLP = Clips(7); b.DeathSounds = Clips(3); b.SeeTarget = Clips(6);
 		return b;
 	}
@@ -120,7 +97,7 @@ public class GunsTests : PlayerRig
 	public void Guns()
 	{
 		Player("clones");
-		Box("wall", 0, 1.5f, 20, 10, 10, 1);
+		Box(new Vector3(0, 1.5f, 20), new Vector3(10, 10, 1), "wall");
 		PlayerLoop.Step();
 		var gun = guns[0];
 		var text = pers.ВизуализацияЗарядов;
@@ -159,6 +136,6 @@ public class GunsTests : PlayerRig
 		Assert.Equal(clip - 1 + " / " + spare + " : gun1", text.text);
 		pers.ResetGun(); pers.ResetGun();
 		Assert.Same(gun, pers.UsetGun);
-		Assert.DoesNotContain(Debug.Logs, l => l.StartsWith("exception"));
+		NoExceptions();
 	}
 }

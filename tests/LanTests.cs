@@ -74,8 +74,6 @@ static class Net
 		return c;
 	}
 
-	public static void NoErrors() { Assert.DoesNotContain(Debug.Logs, l => l.StartsWith("exception") || l.StartsWith("error")); }
-
 	public static POOLS Pool() { return Fill(new GameObject("pool") { tag = "poolc" }.AddComponent<POOLS>()); }
 }
 
@@ -113,6 +111,6 @@ public class LanTests : EngineTest
 		Assert.True(NetworkClient.active && !NetworkServer.active);
 		PlayerLoop.Run(3);
 		Assert.Equal(2, si.anim.Played.Count);
-		Net.NoErrors();
+		NoExceptions(errors: true);
 	}
 }

@@ -67,7 +67,7 @@ public class LoadingTests : EngineTest
 
 		var video = Make<VideoPlayerSetup>();
 		video.gameObject.AddComponent<VideoPlayer>().clip = new VideoClip { frameCount = 3, frameRate = 30 };
-		Assert.DoesNotContain(Debug.Logs, l => l.StartsWith("exception"));
+		NoExceptions();
 		Debug.Logs.Clear();
 		video.gameObject.SetActive(true);
 		PlayerLoop.Run(10);

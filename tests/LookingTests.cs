@@ -2,9 +2,8 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
-using static WalkKit;
 
-public class LookingTests : EngineTest
+public class LookingTests : WalkKit
 {
 	[Fact]
 	public void Looking()
@@ -44,15 +43,15 @@ public class LookingTests : EngineTest
 		// drag starts from the saved pitch, capped at 250 px (50 degrees).
 		foreach (var (c, yaw, pitch) in rigs)
 		{
-			((IPointerDownHandler)c).OnPointerDown(P(0, 0));
-			((IDragHandler)c).OnDrag(P(450, -100));
+			((IPointerDownHandler)c).OnPointerDown(At(0, 0));
+			((IDragHandler)c).OnDrag(At(450, -100));
 			Same(Quaternion.Euler(0, 90, 0), yaw.rotation);
 			Same(Quaternion.Euler(20, 0, 0), pitch.localRotation);
-			((IDragHandler)c).OnDrag(P(450, -300));
+			((IDragHandler)c).OnDrag(At(450, -300));
 			Same(Quaternion.Euler(20, 0, 0), pitch.localRotation);
-			((IPointerUpHandler)c).OnPointerUp(P(450, -300));
-			((IPointerDownHandler)c).OnPointerDown(P(0, 0));
-			((IDragHandler)c).OnDrag(P(0, 50));
+			((IPointerUpHandler)c).OnPointerUp(At(450, -300));
+			((IPointerDownHandler)c).OnPointerDown(At(0, 0));
+			((IDragHandler)c).OnDrag(At(0, 50));
 			Same(Quaternion.Euler(40, 90, 0), pitch.rotation);
 		}
 		Assert.Equal(450f, ncc.script.MaxMaxDistance);

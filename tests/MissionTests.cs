@@ -2,19 +2,19 @@ using UnityEngine;
 using UnityEngine.Audio;
 using Xunit;
 
-public class MissionTests : EngineTest
+public class MissionTests : Btl
 {
 	[Fact]
 	public void Mission()
 	{
-		var m = Btl.Mission();
+		var m = MissionScene();
 		var start = m.transform.position;
 		// Choosing the clones' side keeps them and starts the in-game settings.
-		var sides = Btl.Go("sides").Put<Manager_of_sides>();
-		sides.Clones_Team = Btl.Off("clones team"); sides.Droids_Team = Btl.Off("droids team");
-		var team = sides.Clones_Team.Put<Animator>();
-		sides.DroidsHelp = new[] { Btl.Off("dh") }; sides.ClonesHelp = new[] { Btl.Off("ch") };
-		var set = sides.Settings = Btl.Go("settings").Put<SettingsInGame>();
+		var sides = Go("sides").Add<Manager_of_sides>();
+		sides.Clones_Team = Off("clones team"); sides.Droids_Team = Off("droids team");
+		var team = sides.Clones_Team.Add<Animator>();
+		sides.DroidsHelp = new[] { Off("dh") }; sides.ClonesHelp = new[] { Off("ch") };
+		var set = sides.Settings = Go("settings").Add<SettingsInGame>();
 		set.enabled = false; set.In_Game = true; set.audioMixer = new AudioMixer();
 		PlayerLoop.Step();
 		sides.SetTeam(0);
@@ -45,13 +45,13 @@ public class MissionTests : EngineTest
 		Assert.True(m.GetComponent<Camera>().enabled && m.GetComponent<Animator>().enabled);
 		for (int i = 0; i < 100; i++) cam = Vector3.Lerp(cam, start, 0.02f / 5f);
 		Assert.True(cam == m.transform.position);
-		Assert.DoesNotContain(Debug.Logs, l => l.StartsWith("exception"));
+		NoExceptions();
 	}
 
 	[Fact]
 	public void MissionRules()
 	{
-		var m = Btl.Mission();
+		var m = MissionScene();
 		PlayerLoop.Step();
 		// Nothing counts before play; a droid player sees its own side's end as defeat.
 		m.OnPlay = false;

@@ -84,6 +84,6 @@ public class NetworkedGunsTests : EngineTest
 		mine.GetComponent<Multiplayer_Addon>().shoot(mine.transform.position, mine.transform.rotation);
 		Assert.Single(Object.FindObjectsOfType<NetworkIdentity>(), n => n.name == "Bullet(Clone)" && n.transform.position == server.transform.position);
 		Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "mark(Clone)" && t.position == mine.transform.position);
-		Net.NoErrors();
+		NoExceptions(errors: true);
 	}
 }

@@ -77,6 +77,6 @@ public class NetworkedHealthTests : EngineTest
 		Assert.Equal(1, h.HealthSee.fillAmount);
 		Assert.Equal(h.spawn, h.transform.position);
 		Assert.True(h.IMG[0].enabled && h.CompareTag("clones") && !h.MENUSET.activeSelf && h.PlayerCam.activeSelf && h.timer == 0);
-		Net.NoErrors();
+		NoExceptions(errors: true);
 	}
 }

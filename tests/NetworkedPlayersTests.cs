@@ -64,6 +64,6 @@ public class NetworkedPlayersTests : EngineTest
 		mine.GetComponent<Sinhronization2>().Discon();
 		Assert.False(NetworkClient.active);
 		Assert.Equal(1, Application.RequestedScene);
-		Net.NoErrors();
+		NoExceptions(errors: true);
 	}
 }

@@ -7,7 +7,7 @@ public class PlayerHealthTests : PlayerRig
 	public void PlayerHealth()
 	{
 		Player("Player");
-		var pit = Box("pit", 0, -10, 0, 100, 1, 100);
+		var pit = Box(new Vector3(0, -10, 0), new Vector3(100, 1, 100), "pit");
 		pit.isTrigger = true;
 		pit.gameObject.AddComponent<Kill_Zone>();
 		PlayerLoop.Run(2);
@@ -58,6 +58,6 @@ public class PlayerHealthTests : PlayerRig
 		Assert.True(Time.time - died > 5);
 		Assert.True(hp.IMG[0].enabled && !anim.GetBool("death") && hp.HealthSee.fillAmount == 1);
 		Assert.True(body.position == spawn);
-		Assert.DoesNotContain(Debug.Logs, l => l.StartsWith("exception"));
+		NoExceptions();
 	}
 }

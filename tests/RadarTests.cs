@@ -4,31 +4,24 @@ using Xunit;
 
 public class RadarTests : EngineTest
 {
-	static GameObject Go(float x, float y, float z, string tag = "Untagged")
-	{
-		var go = new GameObject(tag) { tag = tag };
-		go.transform.position = new Vector3(x, y, z);
-		return go;
-	}
-	static void Near(Vector3 e, Vector3 a) { Assert.True((e - a).magnitude < 1e-3f, e + " vs " + a); }
 	static void Faces(Transform t, Vector3 p) { Near((p - t.position).normalized, t.forward); }
 
 	[Fact]
 	public void Radar()
 	{
-		var cam = Go(0, 0, -10, "MainCamera");
+		var cam = Go("MainCamera", new Vector3(0, 0, -10), tag: "MainCamera");
 		cam.AddComponent<Camera>();
 		var texts = cam.AddComponent<TextsLook>();
-		var label = Go(4, 2, 0, "TextLook");
+		var label = Go("TextLook", new Vector3(4, 2, 0), tag: "TextLook");
 		var look = new GameObject("look").AddComponent<LookImages>();
 		look.Cam = cam.transform;
-		var image = Go(-5, 1, 3, "loock");
+		var image = Go("loock", new Vector3(-5, 1, 3), tag: "loock");
 
 		// Radar: droids 3 and 9 units from the player.
-		var near = Go(3, 0, 0, "droids"); var far = Go(0, 0, 9, "droids");
+		var near = Go("droids", new Vector3(3, 0, 0), tag: "droids"); var far = Go("droids", new Vector3(0, 0, 9), tag: "droids");
 		var radar = new GameObject("radar").AddComponent<Radar>();
 		radar.Player = new GameObject("player").transform;
-		radar.Ukaz = Go(0, 5, 0).transform;
+		radar.Ukaz = Go("Untagged", new Vector3(0, 5, 0)).transform;
 		radar.RadarUkaz = new GameObject("arrow", typeof(RectTransform)).GetComponent<RectTransform>();
 		radar.sprt = new GameObject("sprite").AddComponent<Image>();
 
@@ -36,12 +29,12 @@ public class RadarTests : EngineTest
 		var marcers = new GameObject("marcers").AddComponent<MARCERS>();
 		marcers.HUD = new GameObject("hud", typeof(RectTransform));
 		marcers.Marker = new GameObject("marker", typeof(RectTransform), typeof(RawImage));
-		marcers.Target = Go(0, -1, 0);
+		marcers.Target = Go("Untagged", new Vector3(0, -1, 0));
 		marcers.Cam = cam.GetComponent<Camera>();
-		marcers.ukaz = Go(0, 0, -10).transform;
+		marcers.ukaz = Go("Untagged", new Vector3(0, 0, -10)).transform;
 
 		// Indicator: a unit cube 5 ahead of the camera; its near face is 4.5 away.
-		var cube = Go(0, 0, -5);
+		var cube = Go("Untagged", new Vector3(0, 0, -5));
 		cube.AddComponent<MeshRenderer>();
 		var ind = new GameObject("ind", typeof(RectTransform)).AddComponent<UISelectionIndicator>();
 		ind.obj = cube;
@@ -75,6 +68,6 @@ public class RadarTests : EngineTest
 		Assert.False(wp.GetComponent<RawImage>().enabled);
 		Faces(label.transform, cam.transform.position);
 		Faces(image.transform, cam.transform.position);
-		Assert.DoesNotContain(Debug.Logs, l => l.StartsWith("exception"));
+		NoExceptions();
 	}
 }

@@ -48,7 +48,7 @@ public class RoomsTests : EngineTest
 		PlayerLoop.Step();
 		Assert.Equal("Не удалось получить список", status.text);
 		Assert.Equal(0, list.childCount);
-		Net.NoErrors();
+		NoExceptions(errors: true);
 	}
 
 	static string Label(Transform list)

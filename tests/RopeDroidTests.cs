@@ -2,9 +2,8 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
-using static WalkKit;
 
-public class RopeDroidTests : EngineTest
+public class RopeDroidTests : WalkKit
 {
 	[Fact]
 	public void RopeDroid()

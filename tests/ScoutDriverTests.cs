@@ -1,8 +1,7 @@
 using UnityEngine;
 using Xunit;
-using static WalkKit;
 
-public class ScoutDriverTests : EngineTest
+public class ScoutDriverTests : WalkKit
 {
 	[Fact]
 	public void ScoutDriver()

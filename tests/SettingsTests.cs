@@ -91,6 +91,6 @@ public class SettingsTests : EngineTest
 		Assert.Equal((200f - 80, 20 * 100f, 40f), (s.mup.heightmapPixelError, s.mup.basemapDistance, s.mup.detailObjectDistance));
 		Assert.Equal((800, 480), (Display.main.renderingWidth, Display.main.renderingHeight));
 		Assert.Equal("", s.FPS_Text.text);
-		Assert.DoesNotContain(Debug.Logs, l => l.StartsWith("exception"));
+		NoExceptions();
 	}
 }

@@ -30,7 +30,7 @@ public class ShipTests : EngineTest
 
 		// A drag 30 right and 40 up, past Range 10, puts the knob at (6, 8); the ship's X eases toward 6/70.
 		stick.OnBeginDrag(new PointerEventData(null));
-		stick.OnDrag(new PointerEventData(null) { position = new Vector2(130, 140) });
+		stick.OnDrag(At(130, 140));
 		Assert.Equal(new Vector3(6, 8, 0), knob.localPosition);
 		PlayerLoop.Step();
 		Assert.Equal(6f / 70 * 0.02f * 5, anim.GetFloat("X"), 5);

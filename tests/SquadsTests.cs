@@ -1,9 +1,8 @@
 using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
-using static WalkKit;
 
-public class SquadsTests : EngineTest
+public class SquadsTests : WalkKit
 {
 	static BotsOtriad Squad(float z, float yaw)
 	{

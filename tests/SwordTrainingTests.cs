@@ -1,20 +1,15 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
 public class SwordTrainingTests : EngineTest
 {
-	static GameObject Go(Vector3 p) { var go = new GameObject("o"); go.transform.position = p; return go; }
-	static void Near(Vector3 e, Vector3 a) { Assert.True((e - a).magnitude < 1e-3f, e + " vs " + a); }
-	static PointerEventData At(float x, float y) { return new PointerEventData(null) { position = new Vector2(x, y) }; }
-
 	[Fact]
 	public void SwordTraining()
 	{
 		float dt = 0.02f;
-		Go(new Vector3(0, -0.5f, 0)).AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
-		var player = Go(new Vector3(0, 1, 0));
+		Go("o", new Vector3(0, -0.5f, 0)).AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
+		var player = Go("o", new Vector3(0, 1, 0));
 		var anim = player.AddComponent<Animator>();
 		var aud = player.AddComponent<AudioSource>();
 		var jadi = player.AddComponent<Jadi_Controller>();
@@ -26,23 +21,23 @@ public class SwordTrainingTests : EngineTest
 		jadi.anim_LAZER = new GameObject("blade").AddComponent<Animator>();
 		jadi.clips = new[] { new AudioClip(), new AudioClip() };
 		jadi.Navodka = new GameObject("navodka").transform;
-		var target = Go(Vector3.zero);
+		var target = Go("o", Vector3.zero);
 		var dummy = target.AddComponent<StairDismount>();
 		dummy.anim = target.AddComponent<Animator>();
-		var body = Go(Vector3.zero).AddComponent<Rigidbody>();
+		var body = Go("o", Vector3.zero).AddComponent<Rigidbody>();
 		body.isKinematic = true;
 		body.transform.SetParent(target.transform);
 		jadi.Target = target.transform;
 		jadi.ScriptTarget = dummy;
 
 		var ik = player.AddComponent<IK>();
-		ik.targetOnehand = ik.targetnormal = Go(new Vector3(-1, 1, 1)).transform;
-		ik.targetTwohand = Go(new Vector3(1, 1, 1)).transform;
-		var ruchka = Go(new Vector3(0, 1.5f, 0.5f));
+		ik.targetOnehand = ik.targetnormal = Go("o", new Vector3(-1, 1, 1)).transform;
+		ik.targetTwohand = Go("o", new Vector3(1, 1, 1)).transform;
+		var ruchka = Go("o", new Vector3(0, 1.5f, 0.5f));
 		ruchka.tag = "ruchka";
 		ruchka.AddComponent<BoxCollider>().isTrigger = true;
 		// The blade points down at the floor from 1 above it.
-		var trail = Go(new Vector3(5, 1, 0)).AddComponent<LightSiber_Trail>();
+		var trail = Go("o", new Vector3(5, 1, 0)).AddComponent<LightSiber_Trail>();
 		trail.transform.rotation = Quaternion.Euler(90, 0, 0);
 		trail.line_Of_Lightsiber = new GameObject("line").transform;
 		var panel = new GameObject("panel").AddComponent<Image>();
@@ -107,6 +102,6 @@ public class SwordTrainingTests : EngineTest
 		Assert.Equal(p.y + 5 * (20 - jadi.Gravity * dt) * dt, player.transform.position.y, 3);
 		jadi.Jump(3);
 		Assert.False(jadi.FLY || anim.GetBool("fly"));
-		Assert.DoesNotContain(Debug.Logs, l => l.StartsWith("exception"));
+		NoExceptions();
 	}
 }

@@ -2,9 +2,8 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
-using static WalkKit;
 
-public class TurretsTests : EngineTest
+public class TurretsTests : WalkKit
 {
 	static Transform[] Clones(string n) { return Object.FindObjectsOfType<Transform>().Where(t => t.name == n + "(Clone)").ToArray(); }
 
@@ -52,7 +51,7 @@ public class TurretsTests : EngineTest
 		// A tap on a ground point's pixel spawns the explosion there; it throws a droid.
 		var spot = new Vector3(3, 0, 2);
 		var px = cam.WorldToScreenPoint(spot);
-		tap.OnPointerDown(P(px.x, px.y));
+		tap.OnPointerDown(At(px.x, px.y));
 		var boom = Clones("Boom").Single().position;
 		Near(spot, boom, 1e-2f);
 		var g = Go("Droid", boom + Vector3.right * 2);

@@ -1,32 +1,17 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
-using static WalkKit;
 
 /// <summary>Scene building for the walking, looking, bot and turret tests.</summary>
-static class WalkKit
+public abstract class WalkKit : EngineTest
 {
-	public const float dt = 0.02f;
-	public static GameObject Go(string n, Vector3 p = default, Transform parent = null)
-	{
-		var g = new GameObject(n);
-		g.transform.parent = parent;
-		g.transform.position = p;
-		return g;
-	}
-	public static Transform Tr(string n, Vector3 p = default, Transform parent = null) { return Go(n, p, parent).transform; }
-	public static T Add<T>(this GameObject g) where T : Component { return g.AddComponent<T>(); }
-	public static T Add<T>(string n, Vector3 p = default, Transform parent = null) where T : Component { return Go(n, p, parent).AddComponent<T>(); }
-	public static BoxCollider Box(Vector3 c, Vector3 size) { var b = Add<BoxCollider>("Box", c); b.size = size; return b; }
-	public static void Ground() { Box(new Vector3(0, -0.5f, 0), new Vector3(1000, 1, 1000)); }
-	public static PointerEventData P(float x, float y) { return new PointerEventData(null) { position = new Vector2(x, y) }; }
-	public static void Near(Vector3 want, Vector3 got, float e = 1e-3f) { Assert.True(Vector3.Distance(want, got) < e, $"{got.x} {got.y} {got.z}"); }
-	public static void Same(Quaternion want, Quaternion got, float deg = 0.05f) { Assert.InRange(Quaternion.Angle(want, got), 0f, deg); }
-	public static void Run(int n) { PlayerLoop.Run(n, dt); }
-	public static void NoExceptions() { Assert.DoesNotContain(Debug.Logs, l => l.StartsWith("exception")); }
+	protected const float dt = 0.02f;
+	protected static Transform Tr(string n, Vector3 p = default, Transform parent = null) { return Go(n, p, parent).transform; }
+	protected static void Ground() { Box(new Vector3(0, -0.5f, 0), new Vector3(1000, 1, 1000)); }
+	protected static void Same(Quaternion want, Quaternion got, float deg = 0.05f) { Assert.InRange(Quaternion.Angle(want, got), 0f, deg); }
+	protected static void Run(int n) { PlayerLoop.Run(n, dt); }
 }
 
-public class WalkingTests : EngineTest
+public class WalkingTests : WalkKit
 {
 	static CharacterController Body(Vector3 p) { var c = Add<CharacterController>("Player", p); c.center = Vector3.up; return c; }
 
@@ -51,7 +36,7 @@ public class WalkingTests : EngineTest
 		Assert.True(m.isgound);
 
 		// A 30 by 40 pixel drag is longer than 1: full Speed along (0.6, 0.8).
-		m.OnPointerDown(P(100, 100)); m.OnBeginDrag(P(100, 100)); m.OnDrag(P(130, 140));
+		m.OnPointerDown(At(100, 100)); m.OnBeginDrag(At(100, 100)); m.OnDrag(At(130, 140));
 		var dir = new Vector3(0.6f, 0, 0.8f);
 		Run(10);
 		Near(dir * m.Speed * dt * 10, pl.position);
@@ -71,7 +56,7 @@ public class WalkingTests : EngineTest
 		m.Roll();
 		Assert.True(hp.roll);
 		Assert.Equal(0f, an.GetLayerWeight(1));
-		m.OnDrag(P(70, 100));
+		m.OnDrag(At(70, 100));
 		var r = pl.position;
 		Run(20);
 		Near(r + dir * 2.5f * dt * 20, pl.position);
@@ -83,9 +68,9 @@ public class WalkingTests : EngineTest
 		Near(r + Vector3.left * m.Speed * dt * 5, pl.position);
 
 		// The knob follows the finger inside Range, and stops at Range on the finger's line.
-		ship.OnDrag(P(303, 304));
+		ship.OnDrag(At(303, 304));
 		Near(new Vector3(3, 4, 0), knob.localPosition);
-		ship.OnDrag(P(330, 340));
+		ship.OnDrag(At(330, 340));
 		var k = new Vector3(30, 40, 0).normalized * ship.Range;
 		Near(k, knob.localPosition);
 		Vector3 a = pc.transform.position, b = pcc.transform.position;

@@ -5,15 +5,9 @@ using Xunit;
 
 public class WorldPropsTests : EngineTest
 {
-	static GameObject Go(string tag = "Untagged", float x = 0)
-	{
-		var go = new GameObject(tag) { tag = tag };
-		go.transform.position = new Vector3(x, 0, 0);
-		return go;
-	}
 	static T Zone<T>(string tag, float x) where T : Component
 	{
-		var go = Go(tag, x);
+		var go = Go(tag, new Vector3(x, 0, 0), tag: tag);
 		go.AddComponent<BoxCollider>().isTrigger = true;
 		return go.AddComponent<T>();
 	}
@@ -22,35 +16,35 @@ public class WorldPropsTests : EngineTest
 	public void WorldProps()
 	{
 		float dt = 0.02f;
-		var scroll = Go().AddComponent<MaterialOffset>();
+		var scroll = Go("Untagged").AddComponent<MaterialOffset>();
 		scroll.rend = scroll.gameObject.AddComponent<MeshRenderer>();
-		var matrica = Go().AddComponent<MeshRenderer>();
+		var matrica = Go("Untagged").AddComponent<MeshRenderer>();
 		matrica.gameObject.AddComponent<LiveMatrica>();
-		var plane = Go().transform;
-		Go().AddComponent<Planes_Rotate>().Planes = new[] { plane };
-		var spin = Go().AddComponent<Rigidbody>();
+		var plane = Go("Untagged").transform;
+		Go("Untagged").AddComponent<Planes_Rotate>().Planes = new[] { plane };
+		var spin = Go("Untagged").AddComponent<Rigidbody>();
 		spin.useGravity = false;
 		typeof(RandomRotator).GetField("tumble", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(spin.gameObject.AddComponent<RandomRotator>(), 2f);
-		var holder = Go().AddComponent<RotateOnStartRotation>();
+		var holder = Go("Untagged").AddComponent<RotateOnStartRotation>();
 		holder.transform.rotation = Quaternion.Euler(0, 45, 0);
-		var shadow = Go("shadow").transform;
-		var poly = Go().AddComponent<PolyBrushHelper>();
+		var shadow = Go("shadow", tag: "shadow").transform;
+		var poly = Go("Untagged").AddComponent<PolyBrushHelper>();
 		poly.gameObject.AddComponent<MeshFilter>();
 		poly.MESH = new Mesh();
-		var toggle = Go().AddComponent<Toggle>();
+		var toggle = Go("Untagged").AddComponent<Toggle>();
 		var panel = toggle.gameObject.AddComponent<Interface_Toggle>();
-		panel.INTERFACE = Go();
-		var clock = Go().AddComponent<timer>();
-		clock.timerText = Go().AddComponent<Text>();
+		panel.INTERFACE = Go("Untagged");
+		var clock = Go("Untagged").AddComponent<timer>();
+		clock.timerText = Go("Untagged").AddComponent<Text>();
 		clock.one = 185;
-		var legs = Go().AddComponent<animplay>();
+		var legs = Go("Untagged").AddComponent<animplay>();
 		legs.anim = legs.gameObject.AddComponent<Animation>();
-		var steps = Go().AddComponent<Steps>();
+		var steps = Go("Untagged").AddComponent<Steps>();
 		steps.AUD = steps.gameObject.AddComponent<AudioSource>();
 		steps.CLP = new[] { new AudioClip() };
 
 		// The player walks from mirror A's zone (x 20) through the door (x 30) to mirror B's (x 40).
-		var player = Go("Player", 20);
+		var player = Go("Player", new Vector3(20, 0, 0), tag: "Player");
 		player.AddComponent<BoxCollider>();
 		var set = player.AddComponent<ReflectionSet>();
 		var mirrorA = set.refl = Zone<MirrorReflection>("REF", 20);
@@ -62,7 +56,7 @@ public class WorldPropsTests : EngineTest
 		door.CLP = new[] { new AudioClip() };
 		door.PS = door.gameObject.AddComponent<ParticleSystem>();
 
-		var cam = Go().AddComponent<Camera>();
+		var cam = Go("Untagged").AddComponent<Camera>();
 		var computer = cam.gameObject.AddComponent<CameraFilterPack_AAA_SuperComputer>();
 		computer.ShapeFormula = 7;
 		var fxaa = cam.gameObject.AddComponent<CameraFilterPack_Antialiasing_FXAA>();
@@ -128,6 +122,6 @@ public class WorldPropsTests : EngineTest
 		Assert.Equal(new Vector3(4, 6, 0), Curve.CalculateBezier(p0, p1, c0, c1, 0.5f));
 		Assert.Equal(new Vector3(2, 4, 0), Curve.CalculateBezier(p0, p1, c0, 0.5f));
 		Assert.Equal(3 * (p1 - c1), Curve.CalculateBezierDerivative(p0, p1, c0, c1, 1));
-		Assert.DoesNotContain(Debug.Logs, l => l.StartsWith("exception"));
+		NoExceptions();
 	}
 }
