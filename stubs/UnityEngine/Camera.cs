@@ -8,16 +8,7 @@ namespace UnityEngine
 		/// <summary>The first enabled camera on an active object tagged MainCamera.</summary>
 		public static Camera main
 		{
-			get
-			{
-				foreach (var go in Scene.objects.ToArray())
-				{
-					if (go.destroyed || !go.activeInHierarchy || go.tag != "MainCamera") continue;
-					var cam = go.GetComponents<Camera>().FirstOrDefault(c => c.enabled);
-					if (cam != null) return cam;
-				}
-				return null;
-			}
+			get { return Scene.Behaviours().OfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera")); }
 		}
 
 		/// <summary>Vertical, in degrees.</summary>

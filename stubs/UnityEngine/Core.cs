@@ -17,8 +17,7 @@ namespace UnityEngine
 		string objectName = "";
 		public virtual string name { get { return objectName; } set { objectName = value ?? ""; } }
 		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID() { return RuntimeHelpers(this); }
-		static int RuntimeHelpers(object o) { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(o); }
+		public int GetInstanceID() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
 		static bool Dead(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 		public static bool operator ==(Object a, Object b)
@@ -451,16 +450,19 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Active and enabled behaviours on active objects, in creation order.</summary>
-		internal static IEnumerable<Behaviour> Behaviours()
+		/// <summary>Live components on active objects, in creation order.</summary>
+		internal static IEnumerable<Component> Components()
 		{
 			foreach (var go in objects.ToArray())
 			{
 				if (go.destroyed || !go.activeInHierarchy) continue;
 				foreach (var c in go.components.ToArray())
-					if (c is Behaviour b && b.awoken && !b.destroyed && go.activeInHierarchy) yield return b;
+					if (!c.destroyed && go.activeInHierarchy) yield return c;
 			}
 		}
+
+		/// <summary>Awoken behaviours on active objects, in creation order.</summary>
+		internal static IEnumerable<Behaviour> Behaviours() { return Components().OfType<Behaviour>().Where(b => b.awoken); }
 
 		internal static void Each(string message)
 		{

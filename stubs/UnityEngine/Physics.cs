@@ -257,26 +257,13 @@ namespace UnityEngine
 			return true;
 		}
 
-		internal static IEnumerable<Collider> LiveColliders()
-		{
-			foreach (var go in Scene.objects.ToArray())
-			{
-				if (go.destroyed || !go.activeInHierarchy) continue;
-				foreach (var c in go.components.ToArray())
-					if (c is Collider col && col.Live) yield return col;
-			}
-		}
+		internal static IEnumerable<Collider> LiveColliders() { return Scene.Components().OfType<Collider>().Where(c => c.Live); }
 
 		/// <summary>One frame: trigger messages, rigidbody motion, then navigation agents.</summary>
 		static void Step(float dt)
 		{
 			Triggers();
-			foreach (var go in Scene.objects.ToArray())
-			{
-				if (go.destroyed || !go.activeInHierarchy) continue;
-				foreach (var c in go.components.ToArray())
-					if (c is Rigidbody rb && !rb.destroyed) rb.Step(dt);
-			}
+			foreach (var rb in Scene.Components().OfType<Rigidbody>()) rb.Step(dt);
 			AI.NavMeshAgent.StepAll(dt);
 		}
 
