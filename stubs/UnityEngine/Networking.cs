@@ -293,9 +293,8 @@ namespace UnityEngine.Networking
 
 		internal static void Reset()
 		{
-			spawned.Clear();
+			Shutdown();
 			lastId = 0;
-			active = false;
 		}
 	}
 
