@@ -13,7 +13,7 @@ public class BOTSIV : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        AGENT.SetDestination(transform.forward);
+        AGENT.SetDestination(transform.position + transform.forward);
     }
 
     private void OnTriggerEnter(Collider col)

@@ -29,6 +29,6 @@ public class LUK : MonoBehaviour
         Bullet.transform.localPosition = Vector3.zero;
         // Clearing velocity keeps the previous flight from adding to the new force.
         Bullet.velocity = Vector3.zero;
-        Bullet.AddForce(Center.position * Force);
+        Bullet.AddForce((Center.position - Bullet.transform.position) * Force);
     }
 }

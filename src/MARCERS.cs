@@ -30,7 +30,7 @@ public class MARCERS : MonoBehaviour {
 				wp.GetComponent<RawImage>().enabled = true;	
 				// Aims one target height above its position.
 				wp.GetComponent<RectTransform>().position = Cam.WorldToScreenPoint (
-				new Vector3 (Target.transform.position.x,Target.transform.position.y + Target.transform.lossyScale.y,0));
+				new Vector3 (Target.transform.position.x,Target.transform.position.y + Target.transform.lossyScale.y,Target.transform.position.z));
 			}
     }
 }

@@ -25,11 +25,11 @@ public class RadarTests : EngineTest
 		radar.RadarUkaz = new GameObject("arrow", typeof(RectTransform)).GetComponent<RectTransform>();
 		radar.sprt = new GameObject("sprite").AddComponent<Image>();
 
-		// Marker: a target 10 ahead of the camera, its top (one height up) at the camera's height.
+		// Marker: a target 15 ahead of the camera and 2 to its right, its top (one height up) at the camera's height.
 		var marcers = new GameObject("marcers").AddComponent<MARCERS>();
 		marcers.HUD = new GameObject("hud", typeof(RectTransform));
 		marcers.Marker = new GameObject("marker", typeof(RectTransform), typeof(RawImage));
-		marcers.Target = Go("Untagged", new Vector3(0, -1, 0));
+		marcers.Target = Go("Untagged", new Vector3(2, -1, 5));
 		marcers.Cam = cam.GetComponent<Camera>();
 		marcers.ukaz = Go("Untagged", new Vector3(0, 0, -10)).transform;
 
@@ -47,7 +47,7 @@ public class RadarTests : EngineTest
 
 		var wp = marcers.HUD.transform.GetChild(0);
 		Assert.True(wp.GetComponent<RawImage>().enabled);
-		Assert.Equal(new Vector2(Screen.width / 2f, Screen.height / 2f), (Vector2)wp.position);
+		Near(new Vector3(Screen.width / 2f + 2 / (15 * Mathf.Tan(30 * Mathf.Deg2Rad)) * Screen.height / 2f, Screen.height / 2f), (Vector2)wp.position);
 
 		float half = 0.5f / (4.5f * Mathf.Tan(30 * Mathf.Deg2Rad)) * Screen.height / 2f;
 		var rt = ind.GetComponent<RectTransform>();

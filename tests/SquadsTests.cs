@@ -25,7 +25,7 @@ public class SquadsTests : WalkKit
 	{
 		var a = Squad(0, 0); var b = Squad(10, 180);
 		var w4 = Add<NavMeshAgent>("Walker4", new Vector3(50, 0, 0)).gameObject.Add<BOTS_IV>();
-		var wf = Add<NavMeshAgent>("Walker", new Vector3(0, 0, -5)).gameObject.Add<BOTSIV>();
+		var wf = Add<NavMeshAgent>("Walker", new Vector3(25, 0, 25)).gameObject.Add<BOTSIV>();
 		var two = Add<BOTS_III_Two>("Walker2", new Vector3(-30, 0, 0));
 		two.NAV = two.gameObject.Add<NavMeshAgent>(); two.Target = Tr("Mark", new Vector3(-30, 0, 10));
 		var at = Add<AT_TE_Cutscene>("AT-TE", new Vector3(30, 0, 0));
@@ -59,7 +59,7 @@ public class SquadsTests : WalkKit
 		// Unit triggers: they stop on the first frame closer than 1.
 		Assert.InRange(b.transform.position.z - a.transform.position.z, 0.9f, 1f);
 		Assert.Equal(330f, w4.transform.position.z, 2); // 1 a frame
-		Near(Vector3.forward, wf.transform.position); // its forward taken as a point
+		Near(new Vector3(25, 0, 25 + 3.5f * dt * 329), wf.transform.position); // ahead, from the frame after its first destination
 		Near(two.Target.position, two.transform.position);
 		NoExceptions();
 	}

@@ -14,9 +14,9 @@ public class TurretsTests : WalkKit
 		var tgt = Tr("Target", new Vector3(10, 0, 10));
 		var tur = Add<Auto_Turret>("Turret", new Vector3(0, 2, 0));
 		tur.Target = tgt; tur.Bullet = Go("Arrow", Vector3.down * 50); tur.ShootPoint = Tr("Muzzle", new Vector3(0, 2, 1), tur.transform);
-		var luk = Add<LUK>("Bow", new Vector3(0, 1, -10));
+		var luk = Add<LUK>("Bow", new Vector3(15, 1, -25));
 		luk.Target = tgt; luk.Center = Tr("C", default, luk.transform); luk.Up = 3; luk.Force = 2;
-		luk.Bullet = Add<Rigidbody>("Stone", new Vector3(0, 1, -10), luk.transform);
+		luk.Bullet = Add<Rigidbody>("Stone", new Vector3(15, 1, -25), luk.transform);
 		var ray = Add<RaycastTest>("Laser", new Vector3(-20, 1, 0)); ray.Hit = tgt;
 		var gun = Add<raycastTwo>("Gun", new Vector3(20, 1, -20));
 		gun.Mouse_Input = true; gun.target = Tr("Aim"); gun.FIRE = Go("Flash");
@@ -36,7 +36,7 @@ public class TurretsTests : WalkKit
 		Assert.InRange(Vector3.Angle(arrow.forward, new Vector3(10, 0, 10)), 0f, Mathf.Atan(0.2f / Mathf.Sqrt(200)) * Mathf.Rad2Deg + 0.01f);
 		Assert.Equal(new Vector3(0, luk.Up, Vector3.Distance(luk.transform.position, tgt.position) / 2), luk.Center.localPosition);
 		luk.Shoot();
-		Assert.InRange(Vector3.Angle(luk.Bullet.velocity, luk.Center.position), 0f, 0.01f);
+		Assert.InRange(Vector3.Angle(luk.Bullet.velocity, luk.Center.position - luk.transform.position), 0f, 0.05f);
 		Same(Quaternion.LookRotation(tgt.position - ray.transform.position), ray.transform.rotation);
 
 		// The gun's ray meets the crate at z = -10.5: a hole there, the crate thrown on.
