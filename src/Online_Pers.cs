@@ -606,7 +606,7 @@ public class Online_Pers :NetworkBehaviour, IPointerDownHandler, IPointerUpHandl
                         anim.SetBool("shoot", true);
 
                         // The pistol bullet is spawned on the server so that all clients see it.
-                        CmdST_MULTIPLAYER(ShootPoint.position, ShootPoint.rotation);
+                        CallCmdST_MULTIPLAYER(ShootPoint.position, ShootPoint.rotation);
                     }
                     
 
@@ -869,6 +869,52 @@ public class Online_Pers :NetworkBehaviour, IPointerDownHandler, IPointerUpHandl
         GameObject bullet = Instantiate(Bullet, pos, rot);
         NetworkServer.Spawn(bullet);
     }
+
+    protected static void InvokeCmdCmdST_MULTIPLAYER(NetworkBehaviour obj, NetworkReader reader)
+    {
+        // The delegate is registered for every process, so a non-server copy refuses the command
+        // here.
+        if (!NetworkServer.active)
+        {
+            Debug.LogError("Command CmdST_MULTIPLAYER called on client.");
+            return;
+        }
+        ((Online_Pers)obj).CmdST_MULTIPLAYER(reader.ReadVector3(), reader.ReadQuaternion());
+    }
+
+    public void CallCmdST_MULTIPLAYER(Vector3 pos, Quaternion rot)
+    {
+        if (!NetworkClient.active)
+        {
+            Debug.LogError("Command function CmdST_MULTIPLAYER called on server.");
+            return;
+        }
+        // A host is client and server at once, so the command runs in place with no message.
+        if (base.isServer)
+        {
+            this.CmdST_MULTIPLAYER(pos, rot);
+            return;
+        }
+        NetworkWriter networkWriter = new NetworkWriter();
+        // A length placeholder, then 5, the UNet command message type.
+        networkWriter.Write((short)0);
+        networkWriter.Write((short)5);
+        // Hash, netId, then arguments; this order must match what InvokeCmdCmdST_MULTIPLAYER reads.
+        networkWriter.WritePackedUInt32((uint)Online_Pers.kCmdCmdST_MULTIPLAYER);
+        networkWriter.Write(GetComponent<NetworkIdentity>().netId);
+        networkWriter.Write(pos);
+        networkWriter.Write(rot);
+        base.SendCommandInternal(networkWriter, 0, "CmdST_MULTIPLAYER");
+    }
+
+    static Online_Pers()
+    {
+        // The same hash must be registered on client and server to route the command.
+        NetworkBehaviour.RegisterCommandDelegate(typeof(Online_Pers), Online_Pers.kCmdCmdST_MULTIPLAYER, new NetworkBehaviour.CmdDelegate(Online_Pers.InvokeCmdCmdST_MULTIPLAYER));
+        NetworkCRC.RegisterBehaviour("Online_Pers", 0);
+    }
+
+    private static int kCmdCmdST_MULTIPLAYER = 1307466893;
 
     public void LS()
     {

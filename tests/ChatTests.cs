@@ -32,7 +32,9 @@ public class ChatTests : EngineTest
 	static void Say(CHAT[] copies, string text)
 	{
 		copies[0].AddSMS(text);
-		foreach (var c in copies.Skip(1)) Net.Sync(copies[0], c, true);
+		// The line goes out in the next update; an update with no change carries nothing.
+		Assert.True(Net.Sync(copies[0], false, copies.Skip(1).ToArray()));
+		Assert.False(Net.Sync(copies[0], false));
 		PlayerLoop.Run(3);
 	}
 
@@ -59,7 +61,7 @@ public class ChatTests : EngineTest
 		PlayerLoop.Step();
 		Say(copies, "Привет");
 		var late = Net.Copy(prefab, server, false).GetComponent<CHAT>();
-		Net.Sync(copies[0], late, true);
+		Net.Sync(copies[0], true, late);
 		PlayerLoop.Step();
 		Assert.Equal(0, late.chat.childCount);
 		copies[1].SB.value = 1;

@@ -48,12 +48,17 @@ static class Net
 		return c;
 	}
 
-	/// <summary>What the transport does: one copy's OnSerialize read by another's OnDeserialize.</summary>
-	public static void Sync(NetworkBehaviour from, NetworkBehaviour to, bool initial)
+	/// <summary>
+	/// What the transport does: one copy's OnSerialize read by the others' OnDeserialize; after an
+	/// update (not the initial state) the engine clears the sender's dirty bits.
+	/// </summary>
+	public static bool Sync(NetworkBehaviour from, bool initial, params NetworkBehaviour[] to)
 	{
 		var w = new NetworkWriter();
-		from.OnSerialize(w, initial);
-		to.OnDeserialize(new NetworkReader(w), initial);
+		bool changed = from.OnSerialize(w, initial);
+		if (!initial) from.ClearAllDirtyBits();
+		foreach (var c in to) c.OnDeserialize(new NetworkReader(w), initial);
+		return changed;
 	}
 
 	/// <summary>Fills unset public references with plain objects, as a scene would; the scripts' own parts stay switched off.</summary>

@@ -13,6 +13,7 @@ public class NetworkedGunsTests : EngineTest
 		Net.Pool();
 		var p = Net.Fill(Make<Online_Pers>());
 		p.Bullet.AddComponent<NetworkIdentity>();
+		p.gameObject.AddComponent<NetworkIdentity>();
 		p.Pricel.position = new Vector3(Screen.width / 2, Screen.height / 2, 0);
 		var bot = new GameObject("bot").AddComponent<BOTS_II>();
 		bot.enabled = false;
@@ -20,6 +21,7 @@ public class NetworkedGunsTests : EngineTest
 		bot.transform.position = new Vector3(0, 0, 10);
 		bot.gameObject.AddComponent<BoxCollider>().size = new Vector3(6, 6, 1);
 		p.gameObject.SetActive(true);
+		NetworkServer.AddPlayerForConnection(new NetworkConnection(0), p.gameObject, 0);
 
 		float[] health = { 200, 300, 100, 150, 600 }, speed = { 1.8f, 1.6f, 2, 1.8f, 3 };
 		for (int i = 0; i < 5; i++)
@@ -44,6 +46,12 @@ public class NetworkedGunsTests : EngineTest
 		int shots = Held(50, 0);
 		Assert.Equal(50 / (p.shootTimeStay + 1), shots);
 		Assert.Equal(shots, Object.FindObjectsOfType<NetworkIdentity>().Count(n => n.name == "Bullet(Clone)" && n.isServer && !n.netId.IsEmpty()));
+		// A client's copy (its process holds its own bolt prefab) sends the shot to the server copy.
+		var client = Net.Copy(p.gameObject, p.gameObject, true).GetComponent<Online_Pers>();
+		client.Bullet = new GameObject("Bullet");
+		client.Shoot(0);
+		Assert.Equal(shots + 1, Object.FindObjectsOfType<NetworkIdentity>().Count(n => n.name == "Bullet(Clone)" && n.isServer && !n.netId.IsEmpty()));
+		Object.Destroy(client.gameObject);
 		// Shotgun (the second pistol): 8 of its 9 rays hit the bot for 20 each.
 		p.ResetGun();
 		p.SetGun();

@@ -54,13 +54,15 @@ public class NetworkedHealthTests : EngineTest
 
 		// The synced health reaches another copy.
 		var copy = Make<Health_MULTIPLAYER>();
-		Net.Sync(h, copy, true);
-		Assert.Equal(h.health, copy.health);
+		Net.Sync(h, true, copy);
 		Assert.Equal(h.TextName, copy.TextName);
+		h.URN(15);
+		Net.Sync(h, false, copy);
+		Assert.Equal(h.health, copy.health);
 		var hp = h.gameObject.AddComponent<Multiplayer_Health>();
 		var hpCopy = copy.gameObject.AddComponent<Multiplayer_Health>();
 		hp.NetworkHP = h.health;
-		Net.Sync(hp, hpCopy, false);
+		Net.Sync(hp, false, hpCopy);
 		Assert.Equal(h.health, hpCopy.HP);
 
 		h.URN((int)h.health);

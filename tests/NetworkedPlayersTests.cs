@@ -48,8 +48,8 @@ public class NetworkedPlayersTests : EngineTest
 		}
 
 		// The commands set the server copy's synced values; its OnSerialize carries them to the other copy.
-		Net.Sync(server.GetComponent<Sinhronization>(), other.GetComponent<Sinhronization>(), false);
-		Net.Sync(server.GetComponent<Sinhronization2>(), other.GetComponent<Sinhronization2>(), false);
+		Net.Sync(server.GetComponent<Sinhronization>(), false, other.GetComponent<Sinhronization>());
+		Net.Sync(server.GetComponent<Sinhronization2>(), false, other.GetComponent<Sinhronization2>());
 		PlayerLoop.Step();
 		float k = 10 * 0.02f;
 		foreach (var remote in new[] { server, other })

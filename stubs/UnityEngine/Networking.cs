@@ -144,6 +144,8 @@ namespace UnityEngine.Networking
 		static readonly Dictionary<int, Invoker> commands = new Dictionary<int, Invoker>();
 
 		[NonSerialized] uint dirtyBits;
+		/// <summary>The [SyncVar] values last sent, for scripts with no generated code (null before the spawn).</summary>
+		[NonSerialized] object[] sent;
 		NetworkIdentity identity { get { return GetComponent<NetworkIdentity>(); } }
 		public bool isServer { get { var i = identity; return i != null && i.isServer; } }
 		public bool isLocalPlayer { get { var i = identity; return i != null && i.isLocalPlayer; } }
@@ -151,8 +153,24 @@ namespace UnityEngine.Networking
 		public NetworkInstanceId netId { get { var i = identity; return i != null ? i.netId : NetworkInstanceId.Zero; } }
 
 		/// <summary>Public here (protected in the engine) so a host can read it back.</summary>
-		public uint syncVarDirtyBits { get { return dirtyBits; } }
+		public uint syncVarDirtyBits { get { return dirtyBits | Assigned(); } }
 		public void SetDirtyBit(uint dirtyBit) { dirtyBits |= dirtyBit; }
+		/// <summary>Run after an update is sent (by whatever carries it here): nothing counts as changed until the next assignment.</summary>
+		public void ClearAllDirtyBits() { dirtyBits = 0; Sent(); }
+		internal void Sent() { sent = SyncVars(GetType()).Select(f => f.GetValue(this)).ToArray(); }
+		/// <summary>
+		/// The build step's setters for a script with no generated code: a [SyncVar] field assigned a
+		/// value other than the one last sent is marked changed (bit 1 &lt;&lt; i for the i-th).
+		/// </summary>
+		uint Assigned()
+		{
+			if (sent == null || GetType().GetMethod("OnSerialize").DeclaringType != typeof(NetworkBehaviour)) return 0;
+			var fields = SyncVars(GetType());
+			uint bits = 0;
+			for (int i = 0; i < fields.Length; i++)
+				if (!Equals(fields[i].GetValue(this), sent[i])) bits |= 1u << i;
+			return bits;
+		}
 		protected void SetSyncVar<T>(T value, ref T fieldValue, uint dirtyBit)
 		{
 			if (EqualityComparer<T>.Default.Equals(value, fieldValue)) return;
@@ -168,10 +186,11 @@ namespace UnityEngine.Networking
 		public virtual bool OnSerialize(NetworkWriter writer, bool initialState)
 		{
 			var fields = SyncVars(GetType());
-			if (!initialState) writer.WritePackedUInt32(dirtyBits);
+			uint bits = syncVarDirtyBits;
+			if (!initialState) writer.WritePackedUInt32(bits);
 			for (int i = 0; i < fields.Length; i++)
-				if (initialState || (dirtyBits & 1u << i) != 0) writer.Write(fields[i].FieldType, fields[i].GetValue(this));
-			return initialState ? fields.Length > 0 : dirtyBits != 0;
+				if (initialState || (bits & 1u << i) != 0) writer.Write(fields[i].FieldType, fields[i].GetValue(this));
+			return initialState ? fields.Length > 0 : bits != 0;
 		}
 		public virtual void OnDeserialize(NetworkReader reader, bool initialState)
 		{
@@ -259,6 +278,8 @@ namespace UnityEngine.Networking
 			identity.server = true;
 			identity.authority = true;
 			spawned[identity.id] = identity;
+			// The spawn carries the initial state; later assignments count as changes from here.
+			foreach (var b in obj.GetComponents<NetworkBehaviour>()) b.Sent();
 			identity.Send("OnStartServer");
 			if (NetworkClient.active)
 			{
