@@ -52,7 +52,7 @@ public class NetworkedHealthTests : EngineTest
 		h.LigtSiber(40);
 		Assert.Equal(200 - 40, foe.health);
 
-		// The synced health reaches another copy.
+		// The spawn carries the name; a later hit reaches the other copy through the update.
 		var copy = Make<Health_MULTIPLAYER>();
 		Net.Sync(h, true, copy);
 		Assert.Equal(h.TextName, copy.TextName);
