@@ -16,6 +16,7 @@ public class BOTS_Battle_Point : MonoBehaviour
     public int Health = 100;
     public POOLS script2;
     public CommanderOfTeam Commander;
+    Coroutine shooting;
 
     void Start()
     {
@@ -74,7 +75,7 @@ public class BOTS_Battle_Point : MonoBehaviour
                     {
                         Target = playerHit.transform;
                         Shoot = true;
-                        StartCoroutine(SHOOT());
+                        shooting = StartCoroutine(SHOOT());
                     }
                 }
             }
@@ -82,15 +83,14 @@ public class BOTS_Battle_Point : MonoBehaviour
     }
     /// <summary>
     /// Fires one pooled bullet every 0.7 s until Target has no BOTS_Battle_Point below it or is
-    /// tagged "dead"; BadBoy is cleared on exit so Update can pick a new enemy.
+    /// tagged "dead"; BadBoy is cleared and Shoot ended on exit so Update can pick a new enemy.
     /// </summary>
     public IEnumerator SHOOT()
     {
         while (Target.GetComponentInChildren<BOTS_Battle_Point>() & Target.tag != "dead")
         {
-            // A dead BadBoy is dropped but the loop keeps running on Target; the next iteration
-            // then reads BadBoy while it is null.
-            if (BadBoy.tag == "dead")
+            // A dead BadBoy is dropped; the loop keeps running on Target.
+            if (BadBoy != null && BadBoy.tag == "dead")
             {
                 BadBoy = null;
             }
@@ -102,14 +102,13 @@ public class BOTS_Battle_Point : MonoBehaviour
         }
 
         BadBoy = null;
+        Shoot = false;
     }
     public void BackOnMineTarget()
     {
         Target = MainTarget;
         Shoot = false;
-        // StopCoroutine is handed a new enumerator here, not the one StartCoroutine was given in
-        // Update, so a running SHOOT loop keeps going.
-        StopCoroutine(SHOOT());
+        if (shooting != null) StopCoroutine(shooting);
     }
     /// <summary>
     /// Each call takes 30 off Health while it is above zero; the call after it reaches zero or

@@ -107,7 +107,7 @@ public class BOTS_II : MonoBehaviour
             {
                 anim.SetInteger("runtip", 1);
             }
-            else
+            else if (OneTarget)
             {
                 if (OneTarget.GetComponent<BOTS_II>())
                 {
@@ -153,7 +153,7 @@ public class BOTS_II : MonoBehaviour
             {
                 transform.LookAt(new Vector3(OneTarget.position.x, transform.position.y, OneTarget.position.z));
             }
-            else if (OneTarget)
+            else
             {
                 OneTarget = Targets[Random.Range(0, Targets.Length)].transform;
             }
@@ -189,9 +189,8 @@ public class BOTS_II : MonoBehaviour
             if (Physics.Raycast(sinkProection, out sinkHit, 111.0f))
             {
                 Vector3 plneVector = transform.forward;
-                // Builds a forward vector from the ground normal so the body lies along the slope,
-                // but it keeps the old forward x.
-                Vector3 newForward = new Vector3(plneVector.x, -sinkHit.normal.z, sinkHit.normal.y);
+                // Projects the forward vector onto the ground so the body lies along the slope.
+                Vector3 newForward = Vector3.ProjectOnPlane(plneVector, sinkHit.normal);
                 transform.rotation = Quaternion.LookRotation(newForward);
             }
 
@@ -200,9 +199,8 @@ public class BOTS_II : MonoBehaviour
 
         if (roll)
         {            
-            // TransformDirection before Translate, which already works in local space, turns the
-            // axis twice.
-            transform.Translate(transform.TransformDirection(new Vector3(0.03f, 0.0f, 0.0f)));
+            // The axis is turned once by TransformDirection, so Translate works in world space.
+            transform.Translate(transform.TransformDirection(new Vector3(0.03f, 0.0f, 0.0f)), Space.World);
         }
     }
 
@@ -272,8 +270,6 @@ public class BOTS_II : MonoBehaviour
         {
             if (Restart == 0)
             {
-                // A droid without B2 gets two death sounds, since both the droid branch and the
-                // "else" of the clones check play one.
                 if (transform.tag == "droids")
                 {
                     if (B2)
@@ -285,7 +281,7 @@ public class BOTS_II : MonoBehaviour
                         AUD.PlayOneShot(DeathSounds[Random.Range(0, 2)]);
                     }
                 }
-                if (transform.tag == "clones")
+                else if (transform.tag == "clones")
                 {
                     AUD.PlayOneShot(DeathSounds[0]);
                 }
@@ -349,8 +345,7 @@ public class BOTS_II : MonoBehaviour
         rgb.isKinematic = true;
     }
     /// <summary>
-    /// Ends rolling after about 8 ticks of 0.1 s and makes the rigidbody kinematic again; the loop
-    /// itself then keeps yielding forever, as StopCoroutine gets a new enumerator.
+    /// Ends rolling after about 8 ticks of 0.1 s, makes the rigidbody kinematic again and ends.
     /// </summary>
     public IEnumerator ROLL()
     {
@@ -370,7 +365,7 @@ public class BOTS_II : MonoBehaviour
                 }
 
                 rgb.isKinematic = true;
-                StopCoroutine(ROLL());
+                yield break;
             }
             else
             {

@@ -256,10 +256,9 @@ public partial class BOTS_III : MonoBehaviour
                     {
                         target3.rotation = Quaternion.LookRotation(playerHit2.normal);
                         target3.position = playerHit2.point;
-
-                        // dist[3] is set only on a hit, so without one it keeps its old value.
-                        dist[i] = Vector3.Distance(target3.position, transform.position);
                     }
+
+                    dist[i] = Vector3.Distance(target3.position, transform.position);
                 }
             }
         }

@@ -79,7 +79,7 @@ public partial class CameraCheckOBJ : MonoBehaviour
 
     /// <summary>
     /// Toggles first/third person. Going first person hides OBJ_disabled, sets an arms layer chosen
-    /// by team tag, and shows the HUD only when the HUD setting is 1.
+    /// by team tag, and shows the HUD only when the HUD setting is 1; going back clears that layer.
     /// </summary>
     public void ResetFace()
     {
@@ -113,6 +113,14 @@ public partial class CameraCheckOBJ : MonoBehaviour
                 OBJ_disabled.SetActive(true);
             }
             anim.SetBool("oneface", false);
+            if (HP.TEG == "clones")
+            {
+                anim.SetLayerWeight(2, 0f);
+            }
+            else
+            {
+                anim.SetLayerWeight(5, 0f);
+            }
             HUD.SetActive(false);
             FirstFace = false;
         }

@@ -9,6 +9,7 @@ public partial class CameraShacker : MonoBehaviour
     public float lenght;
     private float x;
     private float y;
+    private Coroutine shaking;
 
     void Start()
     {
@@ -23,7 +24,7 @@ public partial class CameraShacker : MonoBehaviour
         float elapce = 0;
         while (elapce < Dur)
         {
-            transform.localPosition = Vector3.Slerp(startPos, new Vector3(startPos.x + x, startPos.y + y, startPos.z), Time.deltaTime / 2);
+            transform.localPosition = Vector3.Slerp(transform.localPosition, new Vector3(startPos.x + x, startPos.y + y, startPos.z), Time.deltaTime / 2);
             elapce += Time.deltaTime;
             yield return null;
         }
@@ -53,12 +54,10 @@ public partial class CameraShacker : MonoBehaviour
 
     public void StartShake()
     {
-        // StopCoroutine on a new enumerator does not stop the running one, so overlapping shakes
-        // can fight over the position.
-        StopCoroutine(Shake(time));
+        if (shaking != null) StopCoroutine(shaking);
         // Offset per axis is in the range ±2 times lenght.
         x = Random.Range(-2.0f, 2.0f) * lenght;
         y = Random.Range(-2.0f, 2.0f) * lenght;
-        StartCoroutine(Shake(time));
+        shaking = StartCoroutine(Shake(time));
     }
 }

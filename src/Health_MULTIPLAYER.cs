@@ -9,7 +9,7 @@ public partial class Health_MULTIPLAYER : NetworkBehaviour {
 	public Vector3 spawn;
 
 	public Image[] IMG;
-	[SyncVar] public string TextName;
+	[SyncVar(hook = "OnTextName")] public string TextName;
 	public Text NICKNAME_VIZ;
 	[SyncVar] public float health = 200;
 	public GameObject[] componentsToDisable;
@@ -69,8 +69,9 @@ public partial class Health_MULTIPLAYER : NetworkBehaviour {
 				}
 			}
 		if (isLocalPlayer == true) {
-			// The nickname is read from preferences only on the owning client.
-			TextName = PlayerPrefs.GetString ("nickname");
+			// The nickname is read from preferences only on the owning client, which sends it to the
+			// server; the synced name then reaches every copy.
+			CallCmdTextName (PlayerPrefs.GetString ("nickname"));
 		}
 		if (isLocalPlayer == false)
 		{
@@ -252,4 +253,59 @@ public partial class Health_MULTIPLAYER : NetworkBehaviour {
 	{
 	}
 
+	// A changed name reaches every copy; remote copies show it in the world label.
+	void OnTextName(string name)
+	{
+		TextName = name;
+		if (isLocalPlayer == false)
+		{
+			NICKNAME_VIZ.text = TextName;
+		}
+	}
+
+	[Command]
+	public void CmdTextName(string name)
+	{
+		OnTextName(name);
+	}
+
+	protected static void InvokeCmdCmdTextName(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("Command CmdTextName called on client.");
+			return;
+		}
+		((Health_MULTIPLAYER)obj).CmdTextName(reader.ReadString());
+	}
+
+	public void CallCmdTextName(string name)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("Command function CmdTextName called on server.");
+			return;
+		}
+		// A host runs the command in place with no message.
+		if (base.isServer)
+		{
+			this.CmdTextName(name);
+			return;
+		}
+		NetworkWriter networkWriter = new NetworkWriter();
+		networkWriter.Write((short)0);
+		networkWriter.Write((short)5);
+		networkWriter.WritePackedUInt32((uint)Health_MULTIPLAYER.kCmdCmdTextName);
+		networkWriter.Write(GetComponent<NetworkIdentity>().netId);
+		networkWriter.Write(name);
+		base.SendCommandInternal(networkWriter, 0, "CmdTextName");
+	}
+
+	static Health_MULTIPLAYER()
+	{
+		NetworkBehaviour.RegisterCommandDelegate(typeof(Health_MULTIPLAYER), Health_MULTIPLAYER.kCmdCmdTextName, new NetworkBehaviour.CmdDelegate(Health_MULTIPLAYER.InvokeCmdCmdTextName));
+		NetworkCRC.RegisterBehaviour("Health_MULTIPLAYER", 0);
+	}
+
+	private static int kCmdCmdTextName = -1377793902;
 }

@@ -152,7 +152,7 @@ public partial class OFFLINE_II : MonoBehaviour {
 			Shoot = true;
 		} else {
 			Shoot = false;
-			anim.SetFloat ("Y", 0);
+			if (anim) anim.SetFloat ("Y", 0);
 		}
 		if (DistanceOfPrigrada == 0)
 			PrigradaTimer++;

@@ -185,15 +185,14 @@ public class Offline_Pers : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 
 	public void ND(int N){
 		if (N == 1) {
-			// Droids appear within ±5 of the spawn on x and z; adding the spawn's y to its own
-			// position raises them by that height.
-			GameObject ND1 = Instantiate (NextBot, Droids_Spawn.position + new Vector3 (Random.Range (-5, 5), Droids_Spawn.position.y, Random.Range (-5, 5)), Quaternion.identity) as GameObject;
+			// Droids appear within ±5 of the spawn on x and z, at its height.
+			GameObject ND1 = Instantiate (NextBot, Droids_Spawn.position + new Vector3 (Random.Range (-5, 5), 0, Random.Range (-5, 5)), Quaternion.identity) as GameObject;
 		}
 		if (N == 2) {
 			GameObject ND2 = Instantiate (NextBot2, Clones_Spawn.position, Quaternion.identity) as GameObject;
 		}
 		if (N == 3) {
-			GameObject ND3 = Instantiate (NextBot3, Droids_Spawn.position + new Vector3 (Random.Range (-5, 5), Droids_Spawn.position.y, Random.Range (-5, 5)), Quaternion.identity) as GameObject;
+			GameObject ND3 = Instantiate (NextBot3, Droids_Spawn.position + new Vector3 (Random.Range (-5, 5), 0, Random.Range (-5, 5)), Quaternion.identity) as GameObject;
 		}
 	}
 

@@ -318,9 +318,8 @@ public class Online_Pers :NetworkBehaviour, IPointerDownHandler, IPointerUpHandl
     {
         if (N == 1)
         {
-            // Spawn Y is the spawn point's height plus that height again; X and Z are offset by an
-            // integer from -5 to 4.
-            Instantiate(NextBot, Droids_Spawn.position + new Vector3(Random.Range(-5, 5), Droids_Spawn.position.y, Random.Range(-5, 5)), Quaternion.identity);
+            // Spawn Y is the spawn point's height; X and Z are offset by an integer from -5 to 4.
+            Instantiate(NextBot, Droids_Spawn.position + new Vector3(Random.Range(-5, 5), 0, Random.Range(-5, 5)), Quaternion.identity);
         }
 
         if (N == 2)
@@ -330,7 +329,7 @@ public class Online_Pers :NetworkBehaviour, IPointerDownHandler, IPointerUpHandl
 
         if (N == 3)
         {
-            Instantiate(NextBot3, Droids_Spawn.position + new Vector3(Random.Range(-5, 5), Droids_Spawn.position.y, Random.Range(-5, 5)), Quaternion.identity);
+            Instantiate(NextBot3, Droids_Spawn.position + new Vector3(Random.Range(-5, 5), 0, Random.Range(-5, 5)), Quaternion.identity);
         }
 
 
@@ -620,11 +619,18 @@ public class Online_Pers :NetworkBehaviour, IPointerDownHandler, IPointerUpHandl
                         #region
 
                         RaycastHit Hit4;
-                        // This upward ray only places an effect and deals no damage.
                         Ray ray4 = MainCam.ScreenPointToRay(Pricel.position + new Vector3(0, 80, 0));
                         if (Physics.Raycast(ray4, out Hit4, 100))
                         {
                             GameObject gb = Instantiate(Effect, Hit4.point, Quaternion.identity);
+                            if (Hit4.transform.GetComponent<BOTS_II>())
+                            {
+                                BOTS_II Bot2 = Hit4.transform.GetComponent<BOTS_II>();
+                                Bot2.URN(20);
+                                if (Bot2.health <= 0)
+                                    script2.KILL_EFFECT();
+                                script2.HIT();
+                            }
                         }
 
                         #endregion

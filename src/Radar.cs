@@ -58,6 +58,7 @@ public class Radar : MonoBehaviour
         {
             // The tag list is refreshed only after the current target is gone.
             gos = GameObject.FindGameObjectsWithTag("droids");
+            if (gos.Length == 0) return;
             print("" + FindClosestEnemy().name);
         }
         print("" + FindClosestEnemy().name);

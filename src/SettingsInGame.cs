@@ -138,8 +138,8 @@ void Awake()
 		{
 		Camera.main.allowMSAA = false;
 		}
-		// Integer division: a stored Volume of 36 sends 3 to the mixer, not 3.6.
-		audioMixer.SetFloat("volume", (sv.Volume/10));
+		// A stored Volume of 36 sends 3.6 to the mixer.
+		audioMixer.SetFloat("volume", (sv.Volume/10f));
 		SetResolution ();
 		// In game the saved values are applied to the camera, terrain and frame rate; in the menu
 		// they are copied to sliders and labels and saved.
@@ -370,7 +370,7 @@ sv.Volume= Mathf.CeilToInt(Volum.value);
 
 File.WriteAllText(path, JsonUtility.ToJson(sv));
 
-audioMixer.SetFloat("volume", (sv.Volume/10));
+audioMixer.SetFloat("volume", (sv.Volume/10f));
 }
 else if(NUM==6)
 {

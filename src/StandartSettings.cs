@@ -59,7 +59,7 @@ public class StandartSettings : MonoBehaviour {
         {
             if (AllObjectsOfLods[i].GetComponent<LODGroup>())
             {
-                Destroy(AllObjectsOfLods[i].GetComponent<LODGroup>());
+                DestroyImmediate(AllObjectsOfLods[i].GetComponent<LODGroup>());
             }  
         }
     }

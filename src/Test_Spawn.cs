@@ -14,8 +14,7 @@ public class Test_Spawn : NetworkBehaviour
 	}
 
     /// <summary>
-    /// Runs on the server, so the spawned object exists only there unless it is also spawned over
-    /// the network.
+    /// Runs on the server and spawns the object over the network, so every client sees it.
     /// </summary>
     [Command]
     public void CmdShoot(Vector3 POS)
@@ -24,6 +23,7 @@ public class Test_Spawn : NetworkBehaviour
         GameObject sw ;
 
         sw = (GameObject)Instantiate(OBJ, POS, Quaternion.identity);
+        NetworkServer.Spawn(sw);
 
 
 

@@ -23,11 +23,9 @@ public class timer : MonoBehaviour
 
         one -= Time.deltaTime;
 
-        // Ceil rounds minutes up: 125 seconds shows 3, and 59.5 shows 1.
-        string Minut = (Mathf.Ceil(one / 60f)+0).ToString();
-        // Seconds are rounded, not floored, and have no leading zero; 125 seconds shows "5", and
-        // 59.6 shows "60".
-        string Seconda = (one % 60).ToString("f0");
+        // Whole minutes and seconds: 125 seconds shows 2:05.
+        string Minut = (Mathf.Floor(one / 60f)+0).ToString();
+        string Seconda = Mathf.Floor(one % 60).ToString("00");
         timerText.text = Minut + ":" + Seconda;
 	}
 }

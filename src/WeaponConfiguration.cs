@@ -91,10 +91,10 @@ public class WeaponConfiguration : MonoBehaviour
                         
                     }
                     Effect.Play();
-                    Количество_Зарядов_в_обойме -= 1;
-                    ВизЗаряды.text = Количество_Зарядов_в_обойме + " / " + Всего_Зарядов + " : " + transform.name;
                 }
                 Effect.Play();
+                Количество_Зарядов_в_обойме -= 1;
+                ВизЗаряды.text = Количество_Зарядов_в_обойме + " / " + Всего_Зарядов + " : " + transform.name;
             }
             else
             {
@@ -118,7 +118,14 @@ public class WeaponConfiguration : MonoBehaviour
             if (Physics.Raycast(ray, out RaycastHit hit, 1000))
             {
                 ShootPoint.LookAt(hit.point + new Vector3(Random.Range(Разброс * -1f, Разброс) * hit.distance, Random.Range(Разброс * -1f, Разброс) * hit.distance, 0));
-                Transform SpawnBullet = Instantiate(Bullet, ShootPoint.position, ShootPoint.rotation);
+                if (!Multiplauer)
+                {
+                    Transform SpawnBullet = Instantiate(Bullet, ShootPoint.position, ShootPoint.rotation);
+                }
+                else
+                {
+                    Online_Shoot.Shoot(hit.point);
+                }
                 Effect.Play();
             }
             yield return new WaitForSeconds(Промежуток_Между_выстрелами_Очередью);
@@ -127,19 +134,20 @@ public class WeaponConfiguration : MonoBehaviour
     }
 
     /// <summary>
-    /// A full reserve sets the clip to its maximum; a short reserve moves every remaining round
-    /// into the clip, e.g. 12 left gives a clip of 12 and a reserve of 0.
+    /// A reserve that covers the missing rounds tops the clip up to its maximum; a short reserve
+    /// moves every remaining round into the clip, e.g. 12 left and an empty clip give a clip of 12
+    /// and a reserve of 0.
     /// </summary>
     public void Reload()
     {
-        if (Всего_Зарядов >= Максимальное_Количество_Зарядов_в_обойме)
+        if (Всего_Зарядов >= Максимальное_Количество_Зарядов_в_обойме - Количество_Зарядов_в_обойме)
         {
+            Всего_Зарядов = Всего_Зарядов - (Максимальное_Количество_Зарядов_в_обойме - Количество_Зарядов_в_обойме);
             Количество_Зарядов_в_обойме = Максимальное_Количество_Зарядов_в_обойме;
-            Всего_Зарядов = Всего_Зарядов - Максимальное_Количество_Зарядов_в_обойме;
         }
-        else if (Всего_Зарядов <= Максимальное_Количество_Зарядов_в_обойме)
+        else if (Всего_Зарядов <= Максимальное_Количество_Зарядов_в_обойме - Количество_Зарядов_в_обойме)
         {
-            Количество_Зарядов_в_обойме = Всего_Зарядов;
+            Количество_Зарядов_в_обойме += Всего_Зарядов;
             Всего_Зарядов = 0;
         }
         ВизЗаряды.text = Количество_Зарядов_в_обойме + " / " + Всего_Зарядов + " : " + transform.name;

@@ -56,7 +56,7 @@ public bool Mouse_Input;
 		
 		if (LazerTarget)
 		{
-			Debug.DrawLine(Targetforlazer.position, Targetforlazer.transform.forward * 10000, Color.red);
+			Debug.DrawLine(Targetforlazer.position, Targetforlazer.position + Targetforlazer.transform.forward * 10000, Color.red);
 		}
        
 		
@@ -69,10 +69,10 @@ if (Physics.Raycast(cast, out hit, dist))
                 OBJ = hit.transform.gameObject;
             }
             else { OBJ = Nool; }
-        }
-		
         target.position = hit.point;
         target.rotation= Quaternion.LookRotation(hit.normal); 
+        }
+		
 		
 
 		

@@ -51,8 +51,8 @@ public class ukritiya : MonoBehaviour {
                 {
                     Droids[i] = col.transform;
 
-                    // Droid slot i is paired with clone slot i; an empty clone slot there throws.
-                    Clones[i].GetComponent<BOTS_V>().ShootTarget = col.transform;
+                    // Droid slot i is paired with clone slot i, if a clone holds it.
+                    if (Clones[i]) Clones[i].GetComponent<BOTS_V>().ShootTarget = col.transform;
 
                     i = Droids.Length;
                 }

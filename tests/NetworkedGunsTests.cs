@@ -52,11 +52,11 @@ public class NetworkedGunsTests : EngineTest
 		client.Shoot(0);
 		Assert.Equal(shots + 1, Object.FindObjectsOfType<NetworkIdentity>().Count(n => n.name == "Bullet(Clone)" && n.isServer && !n.netId.IsEmpty()));
 		Object.Destroy(client.gameObject);
-		// Shotgun (the second pistol): 8 of its 9 rays hit the bot for 20 each.
+		// Shotgun (the second pistol): its 9 rays hit the bot for 20 each.
 		p.ResetGun();
 		p.SetGun();
 		shots = Held(50, 8);
-		Assert.True(shots > 0 && bot.health == 1000 - shots * 8 * 20);
+		Assert.True(shots > 0 && bot.health == 1000 - shots * 9 * 20);
 		Assert.Equal(shots * 9, Object.FindObjectsOfType<Transform>().Count(t => t.name == "Effect(Clone)"));
 		// Sniper: zooms while held, fires on release only at full zoom.
 		p.SetPers(2);
@@ -81,6 +81,7 @@ public class NetworkedGunsTests : EngineTest
 		ms.Bullet = p.Bullet;
 		ms.ShootPointRotate = Net.Child(ms, "muzzle").transform;
 		prefab.AddComponent<Test_Spawn>().OBJ = new GameObject("mark");
+		prefab.GetComponent<Test_Spawn>().OBJ.AddComponent<NetworkIdentity>();
 		prefab.AddComponent<Multiplayer_Addon>();
 		var server = Net.Spawn(prefab, 1);
 		server.transform.position = new Vector3(1, 0, 0);
@@ -91,7 +92,8 @@ public class NetworkedGunsTests : EngineTest
 		mine.GetComponent<Test_Spawn>().SHT();
 		mine.GetComponent<Multiplayer_Addon>().shoot(mine.transform.position, mine.transform.rotation);
 		Assert.Single(Object.FindObjectsOfType<NetworkIdentity>(), n => n.name == "Bullet(Clone)" && n.transform.position == server.transform.position);
-		Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "mark(Clone)" && t.position == mine.transform.position);
+		// The mark is spawned over the network, so every client sees it.
+		Assert.Single(Object.FindObjectsOfType<NetworkIdentity>(), n => n.name == "mark(Clone)" && n.transform.position == mine.transform.position && !n.netId.IsEmpty());
 		NoExceptions(errors: true);
 	}
 }

@@ -37,6 +37,12 @@ public class NetworkedHealthTests : EngineTest
 		PlayerLoop.Step();
 		Assert.Equal("Player " + h.netId, h.name);
 		Assert.Equal("Вася", h.TextName);
+		// A client's own copy sends its nickname to the server copy, whose label shows it.
+		PlayerPrefs.SetString("nickname", "Петя");
+		var mine = Net.Copy(foe.gameObject, foe.gameObject, true);
+		PlayerLoop.Step();
+		Assert.Equal(("Петя", "Петя"), (foe.TextName, foe.NICKNAME_VIZ.text));
+		Object.Destroy(mine);
 
 		h.URN(50);
 		Assert.Equal(200 - 50, h.health);
@@ -54,11 +60,12 @@ public class NetworkedHealthTests : EngineTest
 
 		// The spawn carries the name; a later hit reaches the other copy through the update.
 		var copy = Make<Health_MULTIPLAYER>();
+		copy.NICKNAME_VIZ = Net.Child(copy, "label").AddComponent<Text>();
 		Net.Sync(h, true, copy);
 		Assert.Equal(h.TextName, copy.TextName);
 		h.URN(15);
 		Net.Sync(h, false, copy);
-		Assert.Equal(h.health, copy.health);
+		Assert.Equal((h.health, h.TextName), (copy.health, copy.NICKNAME_VIZ.text));
 		var hp = h.gameObject.AddComponent<Multiplayer_Health>();
 		var hpCopy = copy.gameObject.AddComponent<Multiplayer_Health>();
 		hp.NetworkHP = h.health;

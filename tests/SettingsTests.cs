@@ -40,7 +40,7 @@ public class SettingsTests : EngineTest
 		Assert.Equal("1280x800", s.Resolution_Text.text);
 		Assert.Equal(new[] { 6f, 1, 36, 110, 106, 3, 228 }, new[] { s.FPS_Count, s.QUALITY_Level, s.Volum, s.Brightness, s.Contrast, s.ResolutionOfScreen, s.SeeLenght }.Select(x => x.value));
 		Assert.Equal(2, QualitySettings.GetQualityLevel());
-		Assert.Equal(36 / 10, Volume(s));
+		Assert.Equal(36 / 10f, Volume(s));
 		Assert.Equal((1280, 800), (Display.main.renderingWidth, Display.main.renderingHeight));
 		var saved = JsonUtility.FromJson<Save3>(File.ReadAllText(s.path));
 		Assert.Equal((6, 110, 1), (saved.FPS, saved.Яркость, saved.Первый_Запуск));
@@ -59,7 +59,7 @@ public class SettingsTests : EngineTest
 		Assert.Equal((5, "maximum"), (QualitySettings.GetQualityLevel(), s.Общее_качество_Text.text));
 		Assert.True(Camera.main.allowMSAA);
 		Assert.Equal("on", s.MSAA_Text.text);
-		Assert.Equal(55 / 10, Volume(s));
+		Assert.Equal(55 / 10f, Volume(s));
 		var filter = Assert.Single(Camera.main.GetComponents<CameraFilterPack_Color_BrightContrastSaturation>());
 		Assert.Equal((0.8f, 1.2f), (filter.Brightness, filter.Contrast));
 		Assert.Equal(151, Camera.main.farClipPlane);
@@ -70,7 +70,7 @@ public class SettingsTests : EngineTest
 		s = Scene(false);
 		Assert.Equal(("50", "maximum", "1920x1080"), (s.FPS_Text.text, s.Общее_качество_Text.text, s.Resolution_Text.text));
 		Assert.Equal(new[] { 5f, 2, 1, 55, 80, 120, 4, 151 }, new[] { s.FPS_Count, s.QUALITY_Level, s.MSAA_SET, s.Volum, s.Brightness, s.Contrast, s.ResolutionOfScreen, s.SeeLenght }.Select(x => x.value));
-		Assert.Equal(55 / 10, Volume(s));
+		Assert.Equal(55 / 10f, Volume(s));
 		Assert.Equal(1920, Display.main.renderingWidth);
 		s.ExitON();
 		Assert.Equal((Display.main.systemWidth, Display.main.systemHeight), (Display.main.renderingWidth, Display.main.renderingHeight));

@@ -70,8 +70,8 @@ public class WorldPropsTests : EngineTest
 		Assert.Equal(1 + dt, m.GetFloat("_TimeX"), 5);
 		Assert.Equal(screen, m.GetVector("_ScreenResolution"));
 		fxaa.enabled = false;
-		// 185 - 60 at start, less a frame: 2 min 4.98 s shows minutes rounded up and seconds rounded.
-		Assert.Equal("3:5", clock.timerText.text);
+		// 185 - 60 at start, less a frame: 2 min 4.98 s shows whole minutes and seconds.
+		Assert.Equal("2:04", clock.timerText.text);
 		Assert.Equal(poly.MESH, poly.GetComponent<MeshFilter>().sharedMesh);
 		Assert.True(poly == null);
 		Assert.True(mirrorA.enabled);

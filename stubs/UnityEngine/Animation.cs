@@ -29,17 +29,19 @@ namespace UnityEngine
 		public bool applyRootMotion { get; set; }
 		public Avatar avatar { get; set; }
 
-		public void SetFloat(string name, float value) { Floats[name] = value; }
+		/// <summary>As in the engine, a destroyed animator refuses to be driven.</summary>
+		void Alive() { if (destroyed) throw new MissingReferenceException("The object of type 'Animator' has been destroyed but you are still trying to access it."); }
+		public void SetFloat(string name, float value) { Alive(); Floats[name] = value; }
 		public float GetFloat(string name) { return Floats.TryGetValue(name, out var v) ? v : 0f; }
-		public void SetBool(string name, bool value) { Bools[name] = value; }
+		public void SetBool(string name, bool value) { Alive(); Bools[name] = value; }
 		public bool GetBool(string name) { return Bools.TryGetValue(name, out var v) ? v : Triggers.Contains(name); }
-		public void SetInteger(string name, int value) { Ints[name] = value; }
+		public void SetInteger(string name, int value) { Alive(); Ints[name] = value; }
 		public int GetInteger(string name) { return Ints.TryGetValue(name, out var v) ? v : 0; }
 		public void SetTrigger(string name) { Triggers.Add(name); }
 		public void ResetTrigger(string name) { Triggers.Remove(name); }
 
 		/// <summary>Layer -1 (the engine's "first layer that has the state") is taken as the base layer.</summary>
-		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { Enter(stateName, layer); }
+		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { Alive(); Enter(stateName, layer); }
 		void Enter(string stateName, int layer)
 		{
 			states[Math.Max(layer, 0)] = stateName;
@@ -48,7 +50,7 @@ namespace UnityEngine
 		/// <summary>Stand-in helper: the state last played on the layer, or null.</summary>
 		public string GetCurrentStateName(int layer = 0) { return states.TryGetValue(layer, out var s) ? s : null; }
 
-		public void SetLayerWeight(int layerIndex, float weight) { layerWeights[layerIndex] = weight; }
+		public void SetLayerWeight(int layerIndex, float weight) { Alive(); layerWeights[layerIndex] = weight; }
 		public float GetLayerWeight(int layerIndex) { return layerWeights.TryGetValue(layerIndex, out var w) ? w : layerIndex == 0 ? 1f : 0f; }
 
 		public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) { ikPositions[goal] = goalPosition; }

@@ -9,7 +9,8 @@ using System.Reflection;
 namespace UnityEngine
 {
 	public enum HideFlags { HideAndDontSave = 61 }
-	public enum Space { Self = 1 }
+	public enum Space { World = 0, Self = 1 }
+	public class MissingReferenceException : SystemException { public MissingReferenceException(string message) : base(message) { } }
 
 	public class Object
 	{

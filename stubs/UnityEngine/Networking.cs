@@ -10,7 +10,7 @@ using UnityEngine.Networking.Match;
 
 namespace UnityEngine.Networking
 {
-	[AttributeUsage(AttributeTargets.Field)] public class SyncVarAttribute : Attribute { }
+	[AttributeUsage(AttributeTargets.Field)] public class SyncVarAttribute : Attribute { public string hook; }
 	[AttributeUsage(AttributeTargets.Method)] public class CommandAttribute : Attribute { }
 	[AttributeUsage(AttributeTargets.Method)] public class ServerAttribute : Attribute { }
 	[AttributeUsage(AttributeTargets.Method)] public class ClientAttribute : Attribute { }
@@ -197,7 +197,14 @@ namespace UnityEngine.Networking
 			var fields = SyncVars(GetType());
 			uint bits = initialState ? ~0u : reader.ReadPackedUInt32();
 			for (int i = 0; i < fields.Length; i++)
-				if ((bits & 1u << i) != 0) fields[i].SetValue(this, reader.Read(fields[i].FieldType));
+			{
+				if ((bits & 1u << i) == 0) continue;
+				object value = reader.Read(fields[i].FieldType);
+				// An update hands a hooked field's new value to its hook, which sets it.
+				string hook = fields[i].GetCustomAttribute<SyncVarAttribute>().hook;
+				if (!initialState && hook != null) GetType().GetMethod(hook, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, new[] { value });
+				else fields[i].SetValue(this, value);
+			}
 		}
 		static FieldInfo[] SyncVars(Type type)
 		{
