@@ -34,19 +34,17 @@ public class CameraVidSetup : MonoBehaviour
             {
                 Camera.SetParent(TriaskaObj);
                 Camera.localPosition = new Vector3(-0.00012f, 0.00155f, +0.00121f);
-                // Quaternion.x is a component, not an Euler angle, so this is near zero rather
-                // than the current pitch.
-                Camera.localRotation = Quaternion.Euler(Camera.localRotation.x, 0, 0);
+                Camera.localRotation = Quaternion.Euler(Camera.localRotation.eulerAngles.x, 0, 0);
                 // The shaking mount adds a 10-degree roll to Camera2.
-                Camera2.localRotation = Quaternion.Euler(Camera2.localRotation.x, 0, 10);
+                Camera2.localRotation = Quaternion.Euler(Camera2.localRotation.eulerAngles.x, 0, 10);
                 triaska = true;
             }
             else
             {
                 Camera.SetParent(NeTriaskaObj);
                 Camera.localPosition = new Vector3(0.012f, 1.62f, +0.27f);
-                Camera.localRotation = Quaternion.Euler(Camera.localRotation.x, 0, 0);
-                Camera2.localRotation = Quaternion.Euler(Camera2.localRotation.x, 0, 0);
+                Camera.localRotation = Quaternion.Euler(Camera.localRotation.eulerAngles.x, 0, 0);
+                Camera2.localRotation = Quaternion.Euler(Camera2.localRotation.eulerAngles.x, 0, 0);
                 triaska = false;
             }
         }

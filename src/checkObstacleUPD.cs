@@ -65,9 +65,8 @@ MonoBehaviour
     {
         RaycastHit hit;
         Vector3 playerPos = player.transform.position;
-        // Offsets world Z, not the camera's back direction, so the ray start shifts only along the
-        // world axis.
-        playerPos[2] -= minDistanceToPlayer;
+        // Starts the ray minDistanceToPlayer behind the player, along the camera's back direction.
+        playerPos += transform.TransformDirection(Vector3.back) * minDistanceToPlayer;
         // Looks stopDistance past the maximum so a wall just beyond it still stops the camera
         // short.
         bool cast = Physics.Raycast(playerPos,
