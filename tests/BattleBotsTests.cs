@@ -120,4 +120,22 @@ public class BattleBotsTests : Btl
 		Assert.Equal("" + (n - 2), m.ClonesCount.text);
 		NoExceptions();
 	}
+
+	[Fact]
+	public void BattleBotRoll()
+	{
+		BoltPool("poolc"); BoltPool("poold");
+		var c = Bot("C", false, 0); Bot("D", true, 30);
+		var rb = c.gameObject.Add<Rigidbody>();
+		// The roll clip's event rolls the bot aside for 8 ticks of 0.1 s; then it stands kinematic.
+		c.roll = true; c.StartCoroutine(c.ROLL());
+		PlayerLoop.Run(55);
+		Assert.True(!c.roll && rb.isKinematic);
+		// A later roll, with the body free, lasts as long.
+		c.roll = true; rb.isKinematic = false; c.StartCoroutine(c.ROLL());
+		PlayerLoop.Run(35);
+		Assert.True(c.roll && !rb.isKinematic);
+		PlayerLoop.Run(20);
+		Assert.True(!c.roll && rb.isKinematic);
+	}
 }

@@ -50,6 +50,33 @@ public class BattlePointsTests : Btl
 		// The shooter stops on the dead enemy and forgets it.
 		Assert.Equal(2, Shots(pc).Length);
 		Assert.Null(c.BadBoy);
+		// Free again, it takes up the next droid to come near.
+		var e = Soldier("E", "droids", -8, dboss);
+		PlayerLoop.Step();
+		Assert.Same(e.Parrent, c.Target);
+		Assert.Equal(3, Shots(pc).Length);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void BattlePointTargets()
+	{
+		var pc = BoltPool("poolc"); BoltPool("poold");
+		var boss = Go("boss").Add<CommanderOfTeam>(); boss.Targets = new Transform[2];
+		var dboss = Go("dboss").Add<CommanderOfTeam>(); dboss.Targets = new Transform[2];
+		var c = Soldier("C", "clones", 0, boss); Soldier("D", "droids", 13, dboss);
+		PlayerLoop.Step();
+		// Sent back to its goal it ends its volley; the droid still in sight starts one new volley.
+		c.BackOnMineTarget();
+		PlayerLoop.Run(60);
+		Assert.Equal(3, Shots(pc).Length);
+		// A second droid comes near and falls: the clone goes on firing at the one it aims at.
+		var e = Go("E", new Vector3(0, 0, -5), tag: "droids"); e.Add<CapsuleCollider>();
+		PlayerLoop.Step();
+		Assert.Same(e.transform, c.BadBoy);
+		e.tag = "dead";
+		PlayerLoop.Run(100);
+		Assert.Equal(5, Shots(pc).Length);
 		NoExceptions();
 	}
 

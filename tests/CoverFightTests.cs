@@ -53,4 +53,18 @@ public class CoverFightTests : Btl
 		Assert.Equal(Vector3.Distance(zone.transform.position, d.transform.position), u.Dist);
 		NoExceptions();
 	}
+
+	[Fact]
+	public void CoverBeforeClones()
+	{
+		var zone = Go("zone");
+		var box = zone.Add<BoxCollider>(); box.isTrigger = true; box.size = new Vector3(10, 4, 10);
+		var u = zone.Add<ukritiya>();
+		u.Clones = new Transform[1]; u.Droids = new Transform[1];
+		// A droid reaching cover before any clone is held there for the clones to come.
+		var d = Go("D", new Vector3(0, 0, 4), tag: "droids"); d.Add<BoxCollider>();
+		PlayerLoop.Step();
+		Assert.Same(d.transform, u.Droids[0]);
+		NoExceptions();
+	}
 }
