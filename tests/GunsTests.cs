@@ -134,8 +134,15 @@ public class GunsTests : PlayerRig
 		PlayerLoop.Run(Per * 2);
 		Assert.Equal(clip + 3, UnityEngine.Object.FindObjectsOfType<Laser_Hit_Of_Raycast>().Length);
 		Assert.Equal(clip - 1 + " / " + spare + " : gun1", text.text);
+		// The reload event tops a partly used clip up, taking only the missing rounds from the reserve.
+		events.Event(1);
+		Assert.Equal(clip + " / " + (spare - 1) + " : gun1", text.text);
 		pers.ResetGun(); pers.ResetGun();
 		Assert.Same(gun, pers.UsetGun);
+		// A droid is spawned at the droid spawn point's height.
+		pers.NextBot = Go("droid", default, prefabs); pers.Droids_Spawn = Go("droids spawn", new Vector3(0, 3, 0)).transform;
+		pers.ND(1);
+		Assert.Equal(3, GameObject.Find("droid(Clone)").transform.position.y);
 		NoExceptions();
 	}
 }

@@ -31,6 +31,10 @@ public class NetworkedGunsTests : EngineTest
 			Assert.True(p.HB1.activeSelf == (i == 1) && p.SB1.activeSelf == (i == 2) && p.LB.activeSelf == (i == 3) && p.JatButton.activeSelf == (i == 3) && p.KF.activeSelf == (i == 4));
 			if (i < 4) Assert.True(p.gun1.activeSelf == (i == 0 || i == 3) && p.gun2.activeSelf == (i == 1) && p.gun3.activeSelf == (i == 2));
 		}
+		// A droid is spawned at the droid spawn point's height.
+		p.Droids_Spawn.position = new Vector3(0, 3, 0);
+		p.ND(1);
+		Assert.Equal(3, GameObject.Find("NextBot(Clone)").transform.position.y);
 
 		var touch = new PointerEventData(null);
 		int Held(int frames, int clip)
@@ -94,6 +98,20 @@ public class NetworkedGunsTests : EngineTest
 		Assert.Single(Object.FindObjectsOfType<NetworkIdentity>(), n => n.name == "Bullet(Clone)" && n.transform.position == server.transform.position);
 		// The mark is spawned over the network, so every client sees it.
 		Assert.Single(Object.FindObjectsOfType<NetworkIdentity>(), n => n.name == "mark(Clone)" && n.transform.position == mine.transform.position && !n.netId.IsEmpty());
+		// A burst gun in networked play sends each bolt to the server, which spawns it for every client.
+		p.MainCam.gameObject.tag = "MainCamera";
+		var burst = Add<WeaponConfiguration>("burst");
+		Net.Child(burst, "muzzle").AddComponent<ParticleSystem>();
+		burst.Multiplauer = true; burst.Online_Shoot = mine.GetComponent<MultiplayerShoot>(); burst.Bullet = p.Bullet.transform;
+		burst.Количество_Выстрелов_Очередью = 3; burst.Pricel2 = p.Pricel;
+		Net.Fill(burst);
+		PlayerLoop.Step();
+		int bolts = Object.FindObjectsOfType<NetworkIdentity>().Count(n => n.name == "Bullet(Clone)");
+		burst.Shoot();
+		PlayerLoop.Run(5);
+		var all = Object.FindObjectsOfType<NetworkIdentity>().Where(n => n.name == "Bullet(Clone)").ToArray();
+		Assert.Equal(bolts + 3, all.Length);
+		Assert.All(all, n => Assert.True(n.isServer && !n.netId.IsEmpty()));
 		NoExceptions(errors: true);
 	}
 }
