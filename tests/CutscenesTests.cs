@@ -64,7 +64,10 @@ public class CutscenesTests : EngineTest
 		Assert.Equal("fps", halper.anim.GetCurrentStateName());
 		var start = cam.transform.localPosition;
 		shacker.SetStartPos();
-		shacker.StartShake();
+		// A second shake replaces the first; both aim at the same offset here.
+		for (int i = 0; i < 2; i++) { Random.InitState(1); shacker.StartShake(); }
+		Random.InitState(1);
+		var off = new Vector3(Random.Range(-2f, 2f), Random.Range(-2f, 2f)) * shacker.lenght;
 		Add<Health>();
 		PlayerLoop.Run(2);
 		Assert.False(match.tablo.activeSelf);
@@ -73,6 +76,8 @@ public class CutscenesTests : EngineTest
 
 		PlayerLoop.Run(48);
 		Assert.Equal(5 * 50 * dt, scene.rend.GetPosition(1).x, 3);
+		// After the 1 s shake, easing dt/2 a frame, the camera is about 1 - (1 - dt/2)^50 of the way to the offset.
+		Assert.InRange(Vector3.Distance(start, cam.transform.localPosition) / off.magnitude, 0.36f, 0.43f);
 		Assert.Equal(new[] { "1", "2" }, scene.animDroids.Played);
 		Assert.True(scene.PS2.isPlaying && !scene.PS.isPlaying);
 		// All five seated while the countdown runs: the ship waits for zero.

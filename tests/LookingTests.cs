@@ -77,7 +77,8 @@ public class LookingTests : WalkKit
 		Assert.Equal(1f, an.GetLayerWeight(2));
 		cco.ResetFace();
 		Near(new Vector3(0, 0, 3), p2.transform.localPosition);
-		Assert.True(!cco.HUD.activeSelf && cco.OBJ_disabled.activeSelf);
+		// Back in third person the arms layer is off again.
+		Assert.True(!cco.HUD.activeSelf && cco.OBJ_disabled.activeSelf && an.GetLayerWeight(2) == 0);
 		vid.TOGL2.isOn = true; vid.ResetSetup(2);
 		Assert.False(cco.enabled || cco.OBJ_disabled.activeSelf);
 		vid.TOGL2.isOn = false; vid.ResetSetup(2);

@@ -17,13 +17,15 @@ public class RadarTests : EngineTest
 		look.Cam = cam.transform;
 		var image = Go("loock", new Vector3(-5, 1, 3), tag: "loock");
 
-		// Radar: droids 3 and 9 units from the player.
-		var near = Go("droids", new Vector3(3, 0, 0), tag: "droids"); var far = Go("droids", new Vector3(0, 0, 9), tag: "droids");
+		// Radar: with no droids yet it waits; then droids 3 and 9 units from the player appear.
 		var radar = new GameObject("radar").AddComponent<Radar>();
 		radar.Player = new GameObject("player").transform;
 		radar.Ukaz = Go("Untagged", new Vector3(0, 5, 0)).transform;
 		radar.RadarUkaz = new GameObject("arrow", typeof(RectTransform)).GetComponent<RectTransform>();
 		radar.sprt = new GameObject("sprite").AddComponent<Image>();
+		PlayerLoop.Run(2);
+		NoExceptions();
+		var near = Go("droids", new Vector3(3, 0, 0), tag: "droids"); var far = Go("droids", new Vector3(0, 0, 9), tag: "droids");
 
 		// Marker: a target 15 ahead of the camera and 2 to its right, its top (one height up) at the camera's height.
 		var marcers = new GameObject("marcers").AddComponent<MARCERS>();

@@ -40,13 +40,18 @@ public class TurretsTests : WalkKit
 		Same(Quaternion.LookRotation(tgt.position - ray.transform.position), ray.transform.rotation);
 
 		// The gun's ray meets the crate at z = -10.5: a hole there, the crate thrown on.
-		var hole = Clones("Hole").Single();
-		Near(new Vector3(20, 1, -10.5f), hole.position);
+		var hole = Clones("Hole").Single(); var hit = new Vector3(20, 1, -10.5f);
+		Near(hit, hole.position);
 		Assert.Same(crate.transform, hole.parent);
 		Assert.True(crate.velocity.z > 0 && gun.FIRE.activeSelf && gun.chislo == 1);
+		Near(hit, gun.target.position);
+		// Aimed at the open sky, the marker stays on the last point hit.
+		gun.transform.rotation = Quaternion.Euler(-90, 0, 0);
 		Input.SetMouseButton(0, false);
 		Run(1);
 		Assert.False(gun.FIRE.activeSelf);
+		Near(hit, gun.target.position);
+		Same(Quaternion.LookRotation(Vector3.back), gun.target.rotation);
 
 		// A tap on a ground point's pixel spawns the explosion there; it throws a droid.
 		var spot = new Vector3(3, 0, 2);
