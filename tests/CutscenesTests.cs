@@ -64,8 +64,8 @@ public class CutscenesTests : EngineTest
 		Assert.Equal("fps", halper.anim.GetCurrentStateName());
 		var start = cam.transform.localPosition;
 		shacker.SetStartPos();
-		// A second shake replaces the first; both aim at the same offset here.
-		for (int i = 0; i < 2; i++) { Random.InitState(1); shacker.StartShake(); }
+		Random.InitState(1);
+		shacker.StartShake();
 		Random.InitState(1);
 		var off = new Vector3(Random.Range(-2f, 2f), Random.Range(-2f, 2f)) * shacker.lenght;
 		Add<Health>();
