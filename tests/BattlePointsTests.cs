@@ -18,13 +18,20 @@ public class BattlePointsTests : Btl
 		return bp;
 	}
 
-	[Fact]
-	public void BattlePoints()
+	/// <summary>Both bolt pools, and a clone at z 0 and a droid at z 13, each with a commander of two slots.</summary>
+	static (POOLS, BOTS_Battle_Point, BOTS_Battle_Point) Duel()
 	{
 		var pc = BoltPool("poolc"); BoltPool("poold");
 		var boss = Go("boss").Add<CommanderOfTeam>(); boss.Targets = new Transform[2];
 		var dboss = Go("dboss").Add<CommanderOfTeam>(); dboss.Targets = new Transform[2];
-		var c = Soldier("C", "clones", 0, boss); var d = Soldier("D", "droids", 13, dboss);
+		return (pc, Soldier("C", "clones", 0, boss), Soldier("D", "droids", 13, dboss));
+	}
+
+	[Fact]
+	public void BattlePoints()
+	{
+		var (pc, c, d) = Duel();
+		CommanderOfTeam boss = c.Commander, dboss = d.Commander;
 		// Each senses the other, reports it to its commander, sees it down its ray and fires.
 		PlayerLoop.Step();
 		Assert.Same(d.Parrent, boss.Targets[0]);
@@ -61,10 +68,7 @@ public class BattlePointsTests : Btl
 	[Fact]
 	public void BattlePointTargets()
 	{
-		var pc = BoltPool("poolc"); BoltPool("poold");
-		var boss = Go("boss").Add<CommanderOfTeam>(); boss.Targets = new Transform[2];
-		var dboss = Go("dboss").Add<CommanderOfTeam>(); dboss.Targets = new Transform[2];
-		var c = Soldier("C", "clones", 0, boss); Soldier("D", "droids", 13, dboss);
+		var (pc, c, _) = Duel();
 		PlayerLoop.Step();
 		// Sent back to its goal it ends its volley; the droid still in sight starts one new volley.
 		c.BackOnMineTarget();
