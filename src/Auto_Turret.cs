@@ -23,6 +23,6 @@ public class Auto_Turret : MonoBehaviour
         // Up to 0.2 height jitter tilts the turret and gives shots spread; Update levels it again
         // next frame.
         transform.LookAt(new Vector3(Target.position.x, transform.position.y+Random.Range(-0.2f, 0.2f), Target.position.z));
-        GameObject ARROW = Instantiate(Bullet, ShootPoint.position, transform.rotation);
+        Instantiate(Bullet, ShootPoint.position, transform.rotation);
     }
 }

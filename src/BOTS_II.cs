@@ -81,8 +81,6 @@ public class BOTS_II : MonoBehaviour
     /// </summary>
     void LateUpdate()
     {
-        bool MothafuckaCorrect = true;
-
         if (B2)
         {
             B2_Timekill += Time.deltaTime;
@@ -132,7 +130,7 @@ public class BOTS_II : MonoBehaviour
         }
 
         // BACK is only cleared here, once the target is farther than 8 units or gone.
-        if (BACK == MothafuckaCorrect & !B2_kill)
+        if (BACK & !B2_kill)
         {
             if (B2)
             {
@@ -170,7 +168,7 @@ public class BOTS_II : MonoBehaviour
             {
                 // Team 0 is scored only while Mission.OnPlay is true, but team 1 is scored whether
                 // or not it is.
-                if (!Mine_STORONA & Mission.OnPlay == MothafuckaCorrect)
+                if (!Mine_STORONA & Mission.OnPlay)
                 {
                     Mission.SetCountForTeam(0);
                 }
@@ -188,9 +186,8 @@ public class BOTS_II : MonoBehaviour
 
             if (Physics.Raycast(sinkProection, out sinkHit, 111.0f))
             {
-                Vector3 plneVector = transform.forward;
                 // Projects the forward vector onto the ground so the body lies along the slope.
-                Vector3 newForward = Vector3.ProjectOnPlane(plneVector, sinkHit.normal);
+                Vector3 newForward = Vector3.ProjectOnPlane(transform.forward, sinkHit.normal);
                 transform.rotation = Quaternion.LookRotation(newForward);
             }
 

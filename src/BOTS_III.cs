@@ -51,8 +51,6 @@ public partial class BOTS_III : MonoBehaviour
     }
     void Update()
     {
-        bool CorrectMothafucka = true;
-
         // X and Y are local strafe and forward speeds; gravity is taken off y before the whole
         // vector is scaled by deltaTime.
         MoveDerecton = new Vector3(X, 0, Y);
@@ -129,7 +127,7 @@ public partial class BOTS_III : MonoBehaviour
 
         // Keeps strafing right only while the right ray is nearer than a random 8–14 units;
         // otherwise the strafe stops and the line turns green.
-        if (right_MUVE == CorrectMothafucka & dist[1] < Random.Range(8, 15))
+        if (right_MUVE & dist[1] < Random.Range(8, 15))
         {
             X = 3;
         }
@@ -139,7 +137,7 @@ public partial class BOTS_III : MonoBehaviour
             LINEREND.SetColors(Color.green, Color.green);
             right_MUVE = false;
         }
-        if (left_MUVE == CorrectMothafucka & dist[3] < Random.Range(8, 15))
+        if (left_MUVE & dist[3] < Random.Range(8, 15))
         {
             X = -3;
         }
@@ -164,13 +162,11 @@ public partial class BOTS_III : MonoBehaviour
 
         // When an obstacle is ahead within 15 units, it slows to 1 and keeps turning 2 degrees per
         // frame to one side, picked at random.
-        if (ExtrimDrive == CorrectMothafucka & dist[2] < 15 & !GO)
+        if (ExtrimDrive & dist[2] < 15 & !GO)
         {                
             if (!left & !right)
             {
-                int i = 0;
-
-                i = Random.Range(1, 3);
+                int i = Random.Range(1, 3);
                 if (i == 1)
                 {
                     left = true;
@@ -196,7 +192,7 @@ public partial class BOTS_III : MonoBehaviour
         }
         else
         {
-            if (ExtrimDrive == CorrectMothafucka)
+            if (ExtrimDrive)
             {
                 LINEREND.SetColors(Color.green, Color.green);
                 Speed = 3;
@@ -264,10 +260,9 @@ public partial class BOTS_III : MonoBehaviour
         }
         else
         {            
-            int I = 0;
             // While in WANT it spins 2 degrees each frame and has a 1 in 21 chance per frame to
             // stop.
-            I = Random.Range(1, 22);
+            int I = Random.Range(1, 22);
 
             if (I != 5)
             {

@@ -31,7 +31,6 @@ public class BOTS_V : MonoBehaviour
     }
     void Update()
     {
-        bool b = true;
         // SetDestination is re-issued every frame while the agent is enabled, so a moving
         // RunTarget is followed.
         if (Agent.enabled)
@@ -61,7 +60,7 @@ public class BOTS_V : MonoBehaviour
             }
         }
         // Single & evaluates both sides; the bot faces its target only while a burst is running.
-        if (ShootTarget != null & OpenFire == b)
+        if (ShootTarget != null & OpenFire)
         {
             this.transform.LookAt(ShootTarget.position);
         }

@@ -83,15 +83,15 @@ public partial class ITEM : MonoBehaviour
         {
             if (Id_car == 0)
             {
-                GameObject Car = Instantiate(Car1, spawnLocation, Quaternion.identity);
+                Instantiate(Car1, spawnLocation, Quaternion.identity);
             }
             if (Id_car == 1)
             {
-                GameObject Car = Instantiate(Car2, spawnLocation, Quaternion.identity);
+                Instantiate(Car2, spawnLocation, Quaternion.identity);
             }
             if (Id_car == 2)
             {
-                GameObject Car = Instantiate(Car3, spawnLocation, Quaternion.identity);
+                Instantiate(Car3, spawnLocation, Quaternion.identity);
             }
             Spawnod.SetActive(false);
         }

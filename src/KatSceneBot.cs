@@ -20,9 +20,8 @@ public class KatSceneBot : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-         bool start = true;
         // The bot walks to its target only after the match timer starts and until it is ready.
-        if (script.PlayTimer == start & !ready)
+        if (script.PlayTimer & !ready)
         {
             agent.SetDestination(Target.position);
             anim.SetInteger("idle", StartIdle);

@@ -103,8 +103,7 @@ public class MultiplayerShoot : NetworkBehaviour
 	/// </summary>
 	public override bool OnSerialize(NetworkWriter writer, bool forceAll)
 	{
-		bool result = false;
-		return result;
+		return false;
 	}
 
 	public override void OnDeserialize(NetworkReader reader, bool initialState)

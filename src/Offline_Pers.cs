@@ -186,13 +186,13 @@ public class Offline_Pers : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 	public void ND(int N){
 		if (N == 1) {
 			// Droids appear within ±5 of the spawn on x and z, at its height.
-			GameObject ND1 = Instantiate (NextBot, Droids_Spawn.position + new Vector3 (Random.Range (-5, 5), 0, Random.Range (-5, 5)), Quaternion.identity) as GameObject;
+			Instantiate (NextBot, Droids_Spawn.position + new Vector3 (Random.Range (-5, 5), 0, Random.Range (-5, 5)), Quaternion.identity);
 		}
 		if (N == 2) {
-			GameObject ND2 = Instantiate (NextBot2, Clones_Spawn.position, Quaternion.identity) as GameObject;
+			Instantiate (NextBot2, Clones_Spawn.position, Quaternion.identity);
 		}
 		if (N == 3) {
-			GameObject ND3 = Instantiate (NextBot3, Droids_Spawn.position + new Vector3 (Random.Range (-5, 5), 0, Random.Range (-5, 5)), Quaternion.identity) as GameObject;
+			Instantiate (NextBot3, Droids_Spawn.position + new Vector3 (Random.Range (-5, 5), 0, Random.Range (-5, 5)), Quaternion.identity);
 		}
 	}
 

@@ -234,7 +234,6 @@ public class Online_Pers :NetworkBehaviour, IPointerDownHandler, IPointerUpHandl
 
     void FixedUpdate()
     {
-        bool T= true;
         if (shootActive)
         {
             // While fire is held with the sniper, the view zooms by 1 degree of field of view per
@@ -249,7 +248,7 @@ public class Online_Pers :NetworkBehaviour, IPointerDownHandler, IPointerUpHandl
 
             // Fires after 10 ticks on the first press, otherwise every shootTimeStay ticks; a
             // reload blocks both.
-            if (shootMoment > 10 & StartShoot == T & !ReloadGun || shootMoment > shootTimeStay & !ReloadGun)
+            if (shootMoment > 10 & StartShoot & !ReloadGun || shootMoment > shootTimeStay & !ReloadGun)
             {
                 if (tipGun == 0)
                 {
@@ -622,7 +621,7 @@ public class Online_Pers :NetworkBehaviour, IPointerDownHandler, IPointerUpHandl
                         Ray ray4 = MainCam.ScreenPointToRay(Pricel.position + new Vector3(0, 80, 0));
                         if (Physics.Raycast(ray4, out Hit4, 100))
                         {
-                            GameObject gb = Instantiate(Effect, Hit4.point, Quaternion.identity);
+                            Instantiate(Effect, Hit4.point, Quaternion.identity);
                             if (Hit4.transform.GetComponent<BOTS_II>())
                             {
                                 BOTS_II Bot2 = Hit4.transform.GetComponent<BOTS_II>();
@@ -641,7 +640,7 @@ public class Online_Pers :NetworkBehaviour, IPointerDownHandler, IPointerUpHandl
                         Ray ray3 = MainCam.ScreenPointToRay(Pricel.position + new Vector3(0, -80, 0));
                         if (Physics.Raycast(ray3, out Hit3, 100))
                         {
-                            GameObject gb = Instantiate(Effect, Hit3.point, Quaternion.identity);
+                            Instantiate(Effect, Hit3.point, Quaternion.identity);
                             
                             if (Hit3.transform.GetComponent<BOTS_II>())
                             {
@@ -660,7 +659,7 @@ public class Online_Pers :NetworkBehaviour, IPointerDownHandler, IPointerUpHandl
                         Ray ray5 = MainCam.ScreenPointToRay(Pricel.position + new Vector3(80, 0, 0));
                         if (Physics.Raycast(ray5, out Hit5, 100))
                         {
-                            GameObject gb = Instantiate(Effect, Hit5.point, Quaternion.identity);
+                            Instantiate(Effect, Hit5.point, Quaternion.identity);
                             if (Hit5.transform.GetComponent<BOTS_II>())
                             {
                                 BOTS_II Bot2 = Hit5.transform.GetComponent<BOTS_II>();
@@ -678,7 +677,7 @@ public class Online_Pers :NetworkBehaviour, IPointerDownHandler, IPointerUpHandl
                         Ray ray6 = MainCam.ScreenPointToRay(Pricel.position + new Vector3(-80, 0, 0));
                         if (Physics.Raycast(ray6, out Hit6, 100))
                         {
-                            GameObject gb = Instantiate(Effect, Hit6.point, Quaternion.identity);
+                            Instantiate(Effect, Hit6.point, Quaternion.identity);
                             if (Hit6.transform.GetComponent<BOTS_II>())
                             {
                                 BOTS_II Bot2 = Hit6.transform.GetComponent<BOTS_II>();
@@ -696,7 +695,7 @@ public class Online_Pers :NetworkBehaviour, IPointerDownHandler, IPointerUpHandl
                         Ray ray7 = MainCam.ScreenPointToRay(Pricel.position + new Vector3(0, 0, 0));
                         if (Physics.Raycast(ray7, out Hit7, 100))
                         {
-                            GameObject gb = Instantiate(Effect, Hit7.point, Quaternion.identity);
+                            Instantiate(Effect, Hit7.point, Quaternion.identity);
                             if (Hit7.transform.GetComponent<BOTS_II>())
                             {
                                 BOTS_II Bot2 = Hit7.transform.GetComponent<BOTS_II>();
@@ -714,7 +713,7 @@ public class Online_Pers :NetworkBehaviour, IPointerDownHandler, IPointerUpHandl
                         Ray ray8 = MainCam.ScreenPointToRay(Pricel.position + new Vector3(-45, -45, 0));
                         if (Physics.Raycast(ray8, out Hit8, 100))
                         {
-                            GameObject gb = Instantiate(Effect, Hit8.point, Quaternion.identity);
+                            Instantiate(Effect, Hit8.point, Quaternion.identity);
                             if (Hit8.transform.GetComponent<BOTS_II>())
                             {
                                 BOTS_II Bot2 = Hit8.transform.GetComponent<BOTS_II>();
@@ -732,7 +731,7 @@ public class Online_Pers :NetworkBehaviour, IPointerDownHandler, IPointerUpHandl
                         Ray ray9 = MainCam.ScreenPointToRay(Pricel.position + new Vector3(-45, 45, 0));
                         if (Physics.Raycast(ray9, out Hit9, 100))
                         {
-                            GameObject gb = Instantiate(Effect, Hit9.point, Quaternion.identity);
+                            Instantiate(Effect, Hit9.point, Quaternion.identity);
                             if (Hit9.transform.GetComponent<BOTS_II>())
                             {
                                 BOTS_II Bot2 = Hit9.transform.GetComponent<BOTS_II>();
@@ -750,7 +749,7 @@ public class Online_Pers :NetworkBehaviour, IPointerDownHandler, IPointerUpHandl
                         Ray ray10 = MainCam.ScreenPointToRay(Pricel.position + new Vector3(45, -45, 0));
                         if (Physics.Raycast(ray10, out Hit10, 100))
                         {
-                            GameObject gb = Instantiate(Effect, Hit10.point, Quaternion.identity);
+                            Instantiate(Effect, Hit10.point, Quaternion.identity);
                             if (Hit10.transform.GetComponent<BOTS_II>())
                             {
                                 BOTS_II Bot2 = Hit10.transform.GetComponent<BOTS_II>();
@@ -768,7 +767,7 @@ public class Online_Pers :NetworkBehaviour, IPointerDownHandler, IPointerUpHandl
                         Ray ray11 = MainCam.ScreenPointToRay(Pricel.position + new Vector3(45, 45, 0));
                         if (Physics.Raycast(ray11, out Hit11, 100))
                         {
-                            GameObject gb = Instantiate(Effect, Hit11.point, Quaternion.identity);
+                            Instantiate(Effect, Hit11.point, Quaternion.identity);
                             if (Hit11.transform.GetComponent<BOTS_II>())
                             {
                                 BOTS_II Bot2 = Hit11.transform.GetComponent<BOTS_II>();
@@ -809,7 +808,7 @@ public class Online_Pers :NetworkBehaviour, IPointerDownHandler, IPointerUpHandl
 
                     PS.Play(true);
                     Shoot_Sound.PlayOneShot(CLP[2]);
-                    GameObject gb = Instantiate(Effect, Hit.point, Quaternion.identity);
+                    Instantiate(Effect, Hit.point, Quaternion.identity);
 
                 }
 
@@ -834,7 +833,7 @@ public class Online_Pers :NetworkBehaviour, IPointerDownHandler, IPointerUpHandl
 
                     PS.Play(true);
                     Shoot_Sound.PlayOneShot(CLP[3]);
-                    GameObject gb = Instantiate(Effect, Hit.point, Quaternion.identity);
+                    Instantiate(Effect, Hit.point, Quaternion.identity);
 
                 }
 
@@ -851,7 +850,7 @@ public class Online_Pers :NetworkBehaviour, IPointerDownHandler, IPointerUpHandl
                         Ray ray2 = MainCam.ScreenPointToRay(Pricel.position + HIT_P);
                         if (Physics.Raycast(ray2, out Hit2, 100))
                         {
-                            GameObject gb = Instantiate(Effect, Hit2.point, Quaternion.identity);
+                            Instantiate(Effect, Hit2.point, Quaternion.identity);
                         }
 
 

@@ -50,8 +50,7 @@ public class Playersetup : NetworkBehaviour
     void UNetVersion() { }
     public override bool OnSerialize(NetworkWriter writer, bool forceAll)
     {
-        bool result = false;
-        return result;
+        return false;
     }
     public override void OnDeserialize(NetworkReader reader, bool initialState)
     {

@@ -31,7 +31,6 @@ public class Radar : MonoBehaviour
     GameObject FindClosestEnemy()
     {
         float distance = Mathf.Infinity;
-        Vector3 position = transform.position;
         foreach (GameObject go in gos)
         {
             if (go != null)

@@ -36,7 +36,7 @@ OBJ_USE[i].transform.localScale = new Vector3(HH,HH,HH);
 {
 DestroyOBJ.SetActive(true);
 Destroy(MineOBJ);
-Transform TTT = Instantiate(EXP, transform.position + new Vector3(0,1f,0), Quaternion.identity);
+Instantiate(EXP, transform.position + new Vector3(0,1f,0), Quaternion.identity);
 DestroyImmediate(GetComponent<MeshCollider>());
 Destroy(GetComponent<MeshCollider>());
 }

@@ -27,7 +27,6 @@ public class ServerInput : MonoBehaviour
 		{
 			if (ip.AddressFamily == AddressFamily.InterNetwork)
 			{			
-				 ip.ToString();
 					if (IP_Address.text == string.Empty)
 					{
                     Debug.Log(string.Empty + ip);

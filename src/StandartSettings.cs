@@ -81,10 +81,8 @@ public class StandartSettings : MonoBehaviour {
         {
             group = AllObjectsOfLods[i].AddComponent<LODGroup>();
 
-            GameObject Rendereress = AllObjectsOfLods[i].gameObject;
-
             Renderer[] RenderLod0 = new Renderer[1];
-            RenderLod0[0] = Rendereress.GetComponent<Renderer>();
+            RenderLod0[0] = AllObjectsOfLods[i].GetComponent<Renderer>();
         
         
             // A single level that culls the renderer once it covers under about 7.7% of screen

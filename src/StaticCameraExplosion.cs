@@ -39,7 +39,7 @@ public partial class StaticCameraExplosion : MonoBehaviour, IPointerDownHandler 
         {
             PosOfTarget = hit.point;
 
-            GameObject sw = (GameObject)Instantiate(Bullet, hit.point, Quaternion.identity);
+            Instantiate(Bullet, hit.point, Quaternion.identity);
         }
     }
 }

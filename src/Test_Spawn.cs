@@ -20,9 +20,7 @@ public class Test_Spawn : NetworkBehaviour
     public void CmdShoot(Vector3 POS)
     {
 
-        GameObject sw ;
-
-        sw = (GameObject)Instantiate(OBJ, POS, Quaternion.identity);
+        GameObject sw = Instantiate(OBJ, POS, Quaternion.identity);
         NetworkServer.Spawn(sw);
 
 
@@ -93,8 +91,7 @@ public class Test_Spawn : NetworkBehaviour
     public override bool OnSerialize(NetworkWriter writer, bool forceAll)
     {
         // There are no sync vars, so nothing is written and the result is always false.
-        bool result = default(bool);
-        return result;
+        return false;
     }
 
     public override void OnDeserialize(NetworkReader reader, bool initialState)

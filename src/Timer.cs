@@ -24,7 +24,7 @@ public class timer : MonoBehaviour
         one -= Time.deltaTime;
 
         // Whole minutes and seconds: 125 seconds shows 2:05.
-        string Minut = (Mathf.Floor(one / 60f)+0).ToString();
+        string Minut = Mathf.Floor(one / 60f).ToString();
         string Seconda = Mathf.Floor(one % 60).ToString("00");
         timerText.text = Minut + ":" + Seconda;
 	}

@@ -82,7 +82,7 @@ public class WeaponConfiguration : MonoBehaviour
                     /// Пуля
                     if (!Multiplauer)
                     {
-                        Transform SpawnBullet = Instantiate(Bullet, ShootPoint.position, ShootPoint.rotation);
+                        Instantiate(Bullet, ShootPoint.position, ShootPoint.rotation);
                     }
                     else
                     {
@@ -120,7 +120,7 @@ public class WeaponConfiguration : MonoBehaviour
                 ShootPoint.LookAt(hit.point + new Vector3(Random.Range(Разброс * -1f, Разброс) * hit.distance, Random.Range(Разброс * -1f, Разброс) * hit.distance, 0));
                 if (!Multiplauer)
                 {
-                    Transform SpawnBullet = Instantiate(Bullet, ShootPoint.position, ShootPoint.rotation);
+                    Instantiate(Bullet, ShootPoint.position, ShootPoint.rotation);
                 }
                 else
                 {

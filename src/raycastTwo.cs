@@ -33,14 +33,12 @@ public bool Mouse_Input;
 	    void Update()
     {
 		
-		bool KEYtru = true;
-		
 		timer += Time.deltaTime;
 		
 		
 			// Both sides of & are always evaluated; firing needs the button held and Mouse_Input
 			// set.
-			if(Input.GetMouseButton(0) & Mouse_Input == KEYtru)
+			if(Input.GetMouseButton(0) & Mouse_Input)
 				{
 					
 				test = true;
