@@ -4,7 +4,7 @@ public class CameraMovement : MonoBehaviour
 {
     private void OnGUI()
     {
-        GUI.Label(new Rect(0f, 0f, (float)Screen.width, 100f), new GUIContent("Use LEFT and RIGHT arrow to move with the camera."), this.m_Style);
+        GUI.Label(new Rect(0f, 0f, Screen.width, 100f), new GUIContent("Use LEFT and RIGHT arrow to move with the camera."), this.m_Style);
     }
 
     private void Start() 
@@ -29,7 +29,7 @@ public class CameraMovement : MonoBehaviour
         // Only x changes, within [-34, 33]; the whole position is written every frame, overriding
         // other moves.
         this.m_CameraPosition.x = Mathf.Clamp(this.m_CameraPosition.x + this.m_CameraSpeed * Time.deltaTime, -34f, 33f);
-        base.gameObject.transform.position = this.m_CameraPosition;
+        gameObject.transform.position = this.m_CameraPosition;
     }
 
     private Vector3 m_CameraPosition = new Vector3(0f, 0f, -2.5f);

@@ -287,23 +287,23 @@ public partial class Health_MULTIPLAYER : NetworkBehaviour {
 			return;
 		}
 		// A host runs the command in place with no message.
-		if (base.isServer)
+		if (isServer)
 		{
-			this.CmdTextName(name);
+			CmdTextName(name);
 			return;
 		}
 		NetworkWriter networkWriter = new NetworkWriter();
 		networkWriter.Write((short)0);
 		networkWriter.Write((short)5);
-		networkWriter.WritePackedUInt32((uint)Health_MULTIPLAYER.kCmdCmdTextName);
+		networkWriter.WritePackedUInt32((uint)kCmdCmdTextName);
 		networkWriter.Write(GetComponent<NetworkIdentity>().netId);
 		networkWriter.Write(name);
-		base.SendCommandInternal(networkWriter, 0, "CmdTextName");
+		SendCommandInternal(networkWriter, 0, "CmdTextName");
 	}
 
 	static Health_MULTIPLAYER()
 	{
-		NetworkBehaviour.RegisterCommandDelegate(typeof(Health_MULTIPLAYER), Health_MULTIPLAYER.kCmdCmdTextName, new NetworkBehaviour.CmdDelegate(Health_MULTIPLAYER.InvokeCmdCmdTextName));
+		RegisterCommandDelegate(typeof(Health_MULTIPLAYER), kCmdCmdTextName, InvokeCmdCmdTextName);
 		NetworkCRC.RegisterBehaviour("Health_MULTIPLAYER", 0);
 	}
 

@@ -74,9 +74,9 @@ public class MultiplayerShoot : NetworkBehaviour
             return;
         }
         // A host is client and server at once, so the command runs in place with no message.
-        if (base.isServer)
+        if (isServer)
         {
-            this.CmdShoot(HitPos);
+            CmdShoot(HitPos);
             return;
         }
         NetworkWriter networkWriter = new NetworkWriter();
@@ -84,17 +84,17 @@ public class MultiplayerShoot : NetworkBehaviour
         networkWriter.Write((short)0);
         networkWriter.Write((short)5);
         // Hash, netId, then arguments; this order must match what InvokeCmdCmdShoot reads.
-        networkWriter.WritePackedUInt32((uint)MultiplayerShoot.kCmdCmdShoot);
+        networkWriter.WritePackedUInt32((uint)kCmdCmdShoot);
         networkWriter.Write(GetComponent<NetworkIdentity>().netId);
         networkWriter.Write(HitPos);
-        base.SendCommandInternal(networkWriter, 0, "CmdShoot");
+        SendCommandInternal(networkWriter, 0, "CmdShoot");
     }
 
 		static MultiplayerShoot()
 	{
 		// The same hash must be registered on client and server to route the command.
 		kCmdCmdShoot = -1515917350;
-		NetworkBehaviour.RegisterCommandDelegate(typeof(MultiplayerShoot), MultiplayerShoot.kCmdCmdShoot, new NetworkBehaviour.CmdDelegate(MultiplayerShoot.InvokeCmdCmdShoot));
+		RegisterCommandDelegate(typeof(MultiplayerShoot), kCmdCmdShoot, InvokeCmdCmdShoot);
 		NetworkCRC.RegisterBehaviour("MultiplayerShoot", 0);
 	}
 

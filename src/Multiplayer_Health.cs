@@ -30,7 +30,7 @@ public class Multiplayer_Health : NetworkBehaviour
 		{
 			// Setting through here marks dirty bit 1 so the next OnSerialize sends HP; assigning
 			// HP directly does not.
-			base.SetSyncVar<float>(value, ref HP, 1U);
+			SetSyncVar(value, ref HP, 1U);
 		}
 	}
 
@@ -41,23 +41,23 @@ public class Multiplayer_Health : NetworkBehaviour
 			writer.Write(HP);
 			return true;
 		}
-		bool flag = false;
-		if ((base.syncVarDirtyBits & 1U) != 0U)
+		bool wroteDirtyBits = false;
+		if ((syncVarDirtyBits & 1U) != 0U)
 		{
-			if (!flag)
+			if (!wroteDirtyBits)
 			{
 				// The dirty mask goes before HP so the reader knows whether HP follows;
 				// OnDeserialize reads in this same order.
-				writer.WritePackedUInt32(base.syncVarDirtyBits);
-				flag = true;
+				writer.WritePackedUInt32(syncVarDirtyBits);
+				wroteDirtyBits = true;
 			}
 			writer.Write(HP);
 		}
-		if (!flag)
+		if (!wroteDirtyBits)
 		{
-			writer.WritePackedUInt32(base.syncVarDirtyBits);
+			writer.WritePackedUInt32(syncVarDirtyBits);
 		}
-		return flag;
+		return wroteDirtyBits;
 	}
 
 	public override void OnDeserialize(NetworkReader reader, bool initialState)
@@ -68,8 +68,8 @@ public class Multiplayer_Health : NetworkBehaviour
 			return;
 		}
 		// Mask written by OnSerialize; bit 1 means an HP float follows.
-		int num = (int)reader.ReadPackedUInt32();
-		if ((num & 1) != 0)
+		uint dirtyBits = reader.ReadPackedUInt32();
+		if ((dirtyBits & 1U) != 0U)
 		{
 			HP = reader.ReadSingle();
 		}

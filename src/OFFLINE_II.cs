@@ -135,7 +135,7 @@ public partial class OFFLINE_II : MonoBehaviour {
 				// Toggling the source replays its clip on each shot.
 				AudioShoot.enabled = false;
 				AudioShoot.enabled = true;
-				Transform Shoot1 = Instantiate (Bullet, ShootPoint.position, Quaternion.identity) as Transform;
+				Transform Shoot1 = Instantiate (Bullet, ShootPoint.position, Quaternion.identity);
 				// Aim is spread by up to 0.5 on each axis around the player.
 				Shoot1.LookAt (TRG2.position+new Vector3(UnityEngine.Random.Range (-0.5f, 0.5f),UnityEngine.Random.Range (-0.5f, 0.5f),UnityEngine.Random.Range (-0.5f, 0.5f)));
 				ShootTimer = 1f;

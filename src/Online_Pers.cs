@@ -895,9 +895,9 @@ public class Online_Pers :NetworkBehaviour, IPointerDownHandler, IPointerUpHandl
             return;
         }
         // A host is client and server at once, so the command runs in place with no message.
-        if (base.isServer)
+        if (isServer)
         {
-            this.CmdST_MULTIPLAYER(pos, rot);
+            CmdST_MULTIPLAYER(pos, rot);
             return;
         }
         NetworkWriter networkWriter = new NetworkWriter();
@@ -905,17 +905,17 @@ public class Online_Pers :NetworkBehaviour, IPointerDownHandler, IPointerUpHandl
         networkWriter.Write((short)0);
         networkWriter.Write((short)5);
         // Hash, netId, then arguments; this order must match what InvokeCmdCmdST_MULTIPLAYER reads.
-        networkWriter.WritePackedUInt32((uint)Online_Pers.kCmdCmdST_MULTIPLAYER);
+        networkWriter.WritePackedUInt32((uint)kCmdCmdST_MULTIPLAYER);
         networkWriter.Write(GetComponent<NetworkIdentity>().netId);
         networkWriter.Write(pos);
         networkWriter.Write(rot);
-        base.SendCommandInternal(networkWriter, 0, "CmdST_MULTIPLAYER");
+        SendCommandInternal(networkWriter, 0, "CmdST_MULTIPLAYER");
     }
 
     static Online_Pers()
     {
         // The same hash must be registered on client and server to route the command.
-        NetworkBehaviour.RegisterCommandDelegate(typeof(Online_Pers), Online_Pers.kCmdCmdST_MULTIPLAYER, new NetworkBehaviour.CmdDelegate(Online_Pers.InvokeCmdCmdST_MULTIPLAYER));
+        RegisterCommandDelegate(typeof(Online_Pers), kCmdCmdST_MULTIPLAYER, InvokeCmdCmdST_MULTIPLAYER);
         NetworkCRC.RegisterBehaviour("Online_Pers", 0);
     }
 

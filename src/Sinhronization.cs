@@ -1,4 +1,3 @@
-using System.Runtime.InteropServices;
 using UnityEngine;
 using UnityEngine.Networking;
 
@@ -71,9 +70,9 @@ public partial class Sinhronization : NetworkBehaviour
     /// <summary>
     /// Bit 1 is position and bit 2 is rotation; OnSerialize and OnDeserialize use the same masks.
     /// </summary>
-    public Vector3 NetworksyncPosition { get { return syncPosition; } [param: In] set { SetSyncVar(value, ref syncPosition, 1U); } }
+    public Vector3 NetworksyncPosition { get { return syncPosition; } set { SetSyncVar(value, ref syncPosition, 1U); } }
 
-    public Quaternion NetworksyncRotation { get { return syncRotation; } [param: In] set {SetSyncVar(value, ref syncRotation, 2U); } }
+    public Quaternion NetworksyncRotation { get { return syncRotation; } set {SetSyncVar(value, ref syncRotation, 2U); } }
 
     protected static void InvokeCmdCmdSendPosition(NetworkBehaviour obj, NetworkReader reader)
     {
@@ -91,7 +90,7 @@ public partial class Sinhronization : NetworkBehaviour
             Debug.LogError("Command function CmdSendPosition called on server.");
             return;
         }
-        if (base.isServer)
+        if (isServer)
         {
             CmdSendPosition(pos, rot);
             return;
@@ -110,7 +109,7 @@ public partial class Sinhronization : NetworkBehaviour
 			static Sinhronization()
 	{
 		kCmdCmdSendPosition = -1045787948;
-		NetworkBehaviour.RegisterCommandDelegate(typeof(Sinhronization), kCmdCmdSendPosition, new NetworkBehaviour.CmdDelegate(InvokeCmdCmdSendPosition));
+		RegisterCommandDelegate(typeof(Sinhronization), kCmdCmdSendPosition, InvokeCmdCmdSendPosition);
 		NetworkCRC.RegisterBehaviour("Sinhronization", 0);
 	}
 
@@ -124,34 +123,34 @@ public partial class Sinhronization : NetworkBehaviour
 			writer.Write(syncRotation);
 			return true;
 		}
-		bool flag = false;
+		bool wroteDirtyBits = false;
 		if ((syncVarDirtyBits & 1U) != 0U)
 		{
-			if (!flag)
+			if (!wroteDirtyBits)
 			{
 				// The mask is written once, before the first dirty field, then the fields follow
 				// in bit order.
 				writer.WritePackedUInt32(syncVarDirtyBits);
-				flag = true;
+				wroteDirtyBits = true;
 			}
 			writer.Write(syncPosition);
 		}
 		if ((syncVarDirtyBits & 2U) != 0U)
 		{
-			if (!flag)
+			if (!wroteDirtyBits)
 			{
 				writer.WritePackedUInt32(syncVarDirtyBits);
-				flag = true;
+				wroteDirtyBits = true;
 			}
 			writer.Write(syncRotation);
 		}
-		if (!flag)
+		if (!wroteDirtyBits)
 		{
 			// With nothing dirty a zero mask is still written so the reader stays aligned, and
 			// false is returned.
 			writer.WritePackedUInt32(syncVarDirtyBits);
 		}
-		return flag;
+		return wroteDirtyBits;
 	}
 
 	public override void OnDeserialize(NetworkReader reader, bool initialState)
@@ -163,12 +162,12 @@ public partial class Sinhronization : NetworkBehaviour
 			return;
 		}
 		// Fields are read only for set bits, in the order they were written.
-		int num = (int)reader.ReadPackedUInt32();
-		if ((num & 1) != 0)
+		uint dirtyBits = reader.ReadPackedUInt32();
+		if ((dirtyBits & 1U) != 0U)
 		{
 			syncPosition = reader.ReadVector3();
 		}
-		if ((num & 2) != 0)
+		if ((dirtyBits & 2U) != 0U)
 		{
 			syncRotation = reader.ReadQuaternion();
 		}

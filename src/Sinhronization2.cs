@@ -1,4 +1,3 @@
-using System.Runtime.InteropServices;
 using UnityEngine;
 using UnityEngine.Networking;
 
@@ -94,7 +93,6 @@ public partial class Sinhronization2 : NetworkBehaviour
 		{
 			return syncPosition;
 		}
-		[param: In]
 		set
 		{
 			// Bit 1u must match the mask tested in OnSerialize and OnDeserialize; changing one
@@ -109,7 +107,6 @@ public partial class Sinhronization2 : NetworkBehaviour
 		{
 			return syncRotation;
 		}
-		[param: In]
 		set
 		{
 			SetSyncVar(value, ref syncRotation, 2u);
@@ -122,7 +119,6 @@ public partial class Sinhronization2 : NetworkBehaviour
 		{
 			return syncVzglad;
 		}
-		[param: In]
 		set
 		{
 			SetSyncVar(value, ref syncVzglad, 4u);
@@ -149,7 +145,7 @@ public partial class Sinhronization2 : NetworkBehaviour
 			return;
 		}
 		// A host runs the command directly instead of serialising it to itself.
-		if (base.isServer)
+		if (isServer)
 		{
 			CmdSendPosition(pos, rot, vzglad);
 		}
@@ -189,41 +185,41 @@ public partial class Sinhronization2 : NetworkBehaviour
 			writer.Write(syncVzglad);
 			return true;
 		}
-		bool flag = false;
-		if ((base.syncVarDirtyBits & 1u) != 0u)
+		bool wroteDirtyBits = false;
+		if ((syncVarDirtyBits & 1u) != 0u)
 		{
-			if (!flag)
+			if (!wroteDirtyBits)
 			{
-				writer.WritePackedUInt32(base.syncVarDirtyBits);
-				flag = true;
+				writer.WritePackedUInt32(syncVarDirtyBits);
+				wroteDirtyBits = true;
 			}
 			writer.Write(syncPosition);
 		}
-		if ((base.syncVarDirtyBits & 2u) != 0u)
+		if ((syncVarDirtyBits & 2u) != 0u)
 		{
-			if (!flag)
+			if (!wroteDirtyBits)
 			{
-				writer.WritePackedUInt32(base.syncVarDirtyBits);
-				flag = true;
+				writer.WritePackedUInt32(syncVarDirtyBits);
+				wroteDirtyBits = true;
 			}
 			writer.Write(syncRotation);
 		}
-		if ((base.syncVarDirtyBits & 4u) != 0u)
+		if ((syncVarDirtyBits & 4u) != 0u)
 		{
-			if (!flag)
+			if (!wroteDirtyBits)
 			{
-				writer.WritePackedUInt32(base.syncVarDirtyBits);
-				flag = true;
+				writer.WritePackedUInt32(syncVarDirtyBits);
+				wroteDirtyBits = true;
 			}
 			writer.Write(syncVzglad);
 		}
 		// The mask is written even when nothing changed, because the reader always expects it in
 		// delta updates.
-		if (!flag)
+		if (!wroteDirtyBits)
 		{
-			writer.WritePackedUInt32(base.syncVarDirtyBits);
+			writer.WritePackedUInt32(syncVarDirtyBits);
 		}
-		return flag;
+		return wroteDirtyBits;
 	}
 
 	public override void OnDeserialize(NetworkReader reader, bool initialState)
@@ -237,16 +233,16 @@ public partial class Sinhronization2 : NetworkBehaviour
 		}
 		// Fields are read in bit order 1, 2, 4, which must equal the write order or the stream
 		// misaligns.
-		int num = (int)reader.ReadPackedUInt32();
-		if ((num & 1) != 0)
+		uint dirtyBits = reader.ReadPackedUInt32();
+		if ((dirtyBits & 1u) != 0u)
 		{
 			syncPosition = reader.ReadVector3();
 		}
-		if ((num & 2) != 0)
+		if ((dirtyBits & 2u) != 0u)
 		{
 			syncRotation = reader.ReadQuaternion();
 		}
-		if ((num & 4) != 0)
+		if ((dirtyBits & 4u) != 0u)
 		{
 			syncVzglad = reader.ReadSingle();
 		}

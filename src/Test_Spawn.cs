@@ -62,7 +62,7 @@ public class Test_Spawn : NetworkBehaviour
             return;
         }
         // A host runs the command locally without building a message.
-        if (base.isServer)
+        if (isServer)
         {
             CmdShoot(POS);
         }

@@ -18,7 +18,7 @@ public class VideoPlayerSetup : MonoBehaviour
         double frameCounter = VP.frame;
         // frameCount is a ulong converted to a double; a frame value of -1 before playback still
         // counts as playing.
-        double videoLenght = System.Convert.ToInt64(VP.frameCount);
+        double videoLenght = VP.frameCount;
 
         // Play state is checked by comparing frames, so once the last frame is reached this branch
         // logs every LateUpdate.

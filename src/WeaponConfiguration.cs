@@ -55,7 +55,7 @@ public class WeaponConfiguration : MonoBehaviour
         Количество_Зарядов_в_обойме = Максимальное_Количество_Зарядов_в_обойме;
         Всего_Зарядов = Всего_Зарядов - Максимальное_Количество_Зарядов_в_обойме;
         Cam = Camera.main;
-        ShootPoint = transform.GetChild(0).transform;
+        ShootPoint = transform.GetChild(0);
         Effect = GetComponentInChildren<ParticleSystem>();
     }
 
