@@ -113,8 +113,8 @@ public class BOTS_V : MonoBehaviour
     /// </summary>
     public IEnumerator Shoot()
     {
-        int aa = 0;
-        while (aa < 11)
+        int shots = 0;
+        while (shots < 11)
         {
             OpenFire = true;
             ShootPoint.LookAt(ShootTarget.position);
@@ -132,17 +132,17 @@ public class BOTS_V : MonoBehaviour
                 {
                     Anim.SetLayerWeight(1, 0f);
                     // On a miss the loop keeps the last non-null droid as the new target.
-                    for(int ii = 0; ii < FRONT.Droids.Length; ii++)
+                    for(int i = 0; i < FRONT.Droids.Length; i++)
                     {
-                        if (FRONT.Droids[ii] == null) continue;
-                        ShootTarget = FRONT.Droids[ii];
+                        if (FRONT.Droids[i] == null) continue;
+                        ShootTarget = FRONT.Droids[i];
                     }
                 }
             }
-            aa++;
+            shots++;
             // On the eleventh shot the attack state and layer weight are reset before the final
             // wait.
-            if (aa > 10)
+            if (shots > 10)
             {
                 Anim.SetInteger("attack", 0);
                 Anim.SetLayerWeight(1, 0f);

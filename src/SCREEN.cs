@@ -16,13 +16,13 @@ public class SCREEN : MonoBehaviour {
 
 		List<string> options = new List<string>();
 
-		int currentRide=0;
+		int currentResolutionIndex=0;
 
 
 		for (int i = 0; i < resolutions.Length; i++) 
 		{
-			string Optoon = resolutions[i].width +" x "+ resolutions[i].height;
-			options.Add (Optoon);
+			string option = resolutions[i].width +" x "+ resolutions[i].height;
+			options.Add (option);
 
 			// An entry is preselected only when both width and height match the current
 			// resolution; otherwise index 0 stays selected.
@@ -30,12 +30,12 @@ public class SCREEN : MonoBehaviour {
 			{
 				if(resolutions[i].height == Screen.currentResolution.height)
 				{
-					currentRide = i;
+					currentResolutionIndex = i;
 				}
 			}
 		}
 		resolutionDropdown.AddOptions(options);
-		resolutionDropdown.value = currentRide;
+		resolutionDropdown.value = currentResolutionIndex;
 		resolutionDropdown.RefreshShownValue();
 	}
 	public void SetResolution(int Index)

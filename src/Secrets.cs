@@ -26,11 +26,11 @@ public void USE()
 if(Health>0)
 {
 Health = Health  - 1;
-float HH = 100 - Health;
-HH = HH /100;
+float scale = 100 - Health;
+scale = scale /100;
 for(int i = 0; i< OBJ_USE.Length; i++)
 {
-OBJ_USE[i].transform.localScale = new Vector3(HH,HH,HH);
+OBJ_USE[i].transform.localScale = new Vector3(scale,scale,scale);
 }
 }else
 {
