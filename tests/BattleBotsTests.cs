@@ -5,10 +5,10 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Scene pieces the battle tests share.</summary>
-public abstract class Btl : EngineTest
+public abstract class BattleRig : EngineTest
 {
 	protected static GameObject Off(string n) { var g = Go(n); g.SetActive(false); return g; }
-	// Bolts are inert here (their flight and hits are the bolts job): what is fired is what the pool activates.
+	// Bolts are inert here (BoltsTests covers their flight and hits): what is fired is what the pool activates.
 	protected static POOLS BoltPool(string tag)
 	{
 		var p = Pool(tag, 16);
@@ -38,7 +38,7 @@ public abstract class Btl : EngineTest
 	}
 }
 
-public class BattleBotsTests : Btl
+public class BattleBotsTests : BattleRig
 {
 	static BOTS_II Bot(string n, bool droid, float z)
 	{

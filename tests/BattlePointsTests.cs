@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
 
-public class BattlePointsTests : Btl
+public class BattlePointsTests : BattleRig
 {
 	// A soldier: its body holds the team tag; a child point senses enemies through a wide trigger.
 	static BOTS_Battle_Point Soldier(string n, string tag, float z, CommanderOfTeam boss)

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
 
-public class CoverFightTests : Btl
+public class CoverFightTests : BattleRig
 {
 	static BOTS_V Clone(string n, float z)
 	{

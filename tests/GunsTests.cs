@@ -62,7 +62,7 @@ public abstract class PlayerRig : EngineTest
 		stick.anim = anim; stick.HP = hp; stick.charControl = cc; stick.Player = body.transform;
 		var look = Add<NewCameraController>("ui");
 		look.MainObjPlayer = body.transform; look.Kamera1 = cam.transform;
-		var settings = Add<SettingsInGame>("ui"); // its own start is the settings job's
+		var settings = Add<SettingsInGame>("ui"); // its own start is tested in SettingsTests
 		settings.enabled = false; settings.sv.эффект_от_попадания = 1;
 		pers = Add<Offline_Pers>("ui");
 		pers.anim = anim; pers.HP = hp; pers.script = look; pers.anim_Hit = Add<Animator>("ui");

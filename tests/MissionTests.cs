@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Audio;
 using Xunit;
 
-public class MissionTests : Btl
+public class MissionTests : BattleRig
 {
 	[Fact]
 	public void Mission()
